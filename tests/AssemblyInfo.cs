@@ -1,0 +1,2 @@
+// The game's objects and statics are shared by the whole process, so tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
