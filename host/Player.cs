@@ -37,7 +37,7 @@ public static class Player {
 			Console.SetOut(new Tee());
 		}
 		Engine.Reset();
-		Application.persistentDataPath = saveDir ?? Path.Combine(Path.GetTempPath(), "capsuletoy-" + Guid.NewGuid().ToString("N"));
+		Application.persistentDataPath = saveDir ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "capsuletoy-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Application.persistentDataPath);
 		Engine.SceneBuilder = Build;
 		Build("init");

@@ -504,6 +504,7 @@ public class AdMediationController : MonoBehaviour {
 
 		// The next auto show is counted from the moment this ad appears.
 		updateNextAutoShowInterstitialTime();
+		startForceClose();
 
         if(OnInterstitialShowed != null) {
 			OnInterstitialShowed();

@@ -47,6 +47,8 @@ public class CoinBarViewController : MonoBehaviour {
     void Start()
     {
         updateCoinLabel();
+        uiLabel_max.enabled = GameController.GetInstance().isLimitedCoin();
+        uiSlider_Progress.value = 1;
     }
 
     void OnEnable()

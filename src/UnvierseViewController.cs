@@ -63,6 +63,8 @@ public class UnvierseViewController : MonoBehaviour {
     // Use this for initialization
     void Start () {
         disableAllView();	
+        // The game opens on the main view.
+        showView(UnvierseView.MainView);
 	}	
 
     void addListener() {

@@ -1,0 +1,5 @@
+public enum BannerBtnType
+{
+    Close = 0,
+    Link
+}

@@ -1,0 +1,6 @@
+public enum CPBadgeType
+{
+    None = 0,
+    Hot,
+    New
+}

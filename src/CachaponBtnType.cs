@@ -1,0 +1,6 @@
+public enum CachaponBtnType
+{
+    Cachapon = 0,
+    Reset,
+    GetCacha
+}

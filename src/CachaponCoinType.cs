@@ -1,0 +1,5 @@
+public enum CachaponCoinType
+{
+    Normal = 0,
+    Special
+}

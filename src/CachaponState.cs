@@ -1,0 +1,9 @@
+public enum CachaponState
+{
+    WaitInsertCoin = 0,
+    NormalCoin,
+    SpecialCoin,
+    ReleasingCachapon,
+    ReleasedCachapon,
+    ShowingCacha
+}

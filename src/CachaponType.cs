@@ -1,0 +1,5 @@
+public enum CachaponType
+{
+    Normal = 0,
+    Special
+}

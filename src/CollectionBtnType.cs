@@ -1,0 +1,8 @@
+public enum CollectionBtnType
+{
+    Close = 0,
+    Next,
+    Preiveous,
+    Special,
+    Normal
+}

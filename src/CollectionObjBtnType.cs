@@ -1,0 +1,5 @@
+public enum CollectionObjBtnType
+{
+    Close = 0,
+    Sell
+}

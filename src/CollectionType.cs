@@ -1,0 +1,5 @@
+public enum CollectionType
+{
+    Normal = 0,
+    Special
+}

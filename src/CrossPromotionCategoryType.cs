@@ -1,0 +1,5 @@
+public enum CrossPromotionCategoryType
+{
+    Game = 0,
+    App
+}

@@ -1,0 +1,5 @@
+public enum CrossPromotionViewBtnType
+{
+    Expand = 0,
+    Shrink
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Currencies kept by CurrencySystem; Basic is the coin balance.
+/// </summary>
+public enum CurrencyType
+{
+    Basic = 0,
+}

@@ -1,0 +1,7 @@
+public enum DebugBtnType
+{
+    DecreaseMax = 0,
+    IncreaseMax,
+    DecreaseMin,
+    IncreaseMin
+}

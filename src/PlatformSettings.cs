@@ -1,0 +1,47 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Settings of the running platform, read on first use from Resources/PlatformSettings/&lt;Application.platform&gt;.
+/// GAME_DEBUG=1 or 0, when set, overrides the file's debug flag.
+/// </summary>
+public class PlatformSettings {
+	public bool isDebug;
+	public PlatformInfo platformInfo;
+
+	private static PlatformSettings _Instance;
+	private static RuntimePlatform _LoadedPlatform;
+
+	/// <summary>
+	/// Loads the settings again when the platform has changed since the last load.
+	/// </summary>
+	public static PlatformSettings GetInstance() {
+		if(_Instance == null || _LoadedPlatform != Application.platform) {
+			_LoadedPlatform = Application.platform;
+			TextAsset settingFile = Resources.Load("PlatformSettings/" + _LoadedPlatform) as TextAsset;
+			if(settingFile == null) {
+				Debug.LogError("! PS ! No platform settings for: " + _LoadedPlatform);
+				return null;
+			}
+			_Instance = XMLSerializer.Deserialize2<PlatformSettings>(settingFile.text);
+
+			string debug = Environment.GetEnvironmentVariable("GAME_DEBUG");
+			if(!string.IsNullOrEmpty(debug))
+				_Instance.isDebug = debug == "1";
+			Debug.Log("- PS - Platform settings loaded: " + _LoadedPlatform + (_Instance.isDebug ? " (debug)" : ""));
+		}
+		return _Instance;
+	}
+
+	public static PlatformInfo currentPlatform {
+		get { return GetInstance().platformInfo; }
+	}
+
+	public static PlatformInfo GetCurrentPlatformInfo() {
+		return currentPlatform;
+	}
+
+	public string currentBundleID {
+		get { return platformInfo.bundleID; }
+	}
+}

@@ -1,0 +1,6 @@
+public enum UnvierseView
+{
+    MainView = 0,
+    Gallary,
+    CharInfo
+}

@@ -1,0 +1,194 @@
+// Stand-in for the Chartboost ad SDK: no ad service; a cache makes the ad available, a show displays it for ShowSeconds, events a frame later.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace ChartboostSDK
+{
+  /// <summary>
+  /// The SDK's scene object and its static API. The object is made on first use and holds what is
+  /// cached and the callbacks still to come; an engine reset drops it, as a new app start would.
+  /// </summary>
+  public class Chartboost : MonoBehaviour
+  {
+    public static event Action<CBLocation, CBImpressionError> didFailToLoadInterstitial;
+    public static event Action<CBLocation> didDismissInterstitial;
+    public static event Action<CBLocation> didCloseInterstitial;
+    public static event Action<CBLocation> didClickInterstitial;
+    public static event Action<CBLocation> didCacheInterstitial;
+    public static event Action<CBLocation> didDisplayInterstitial;
+
+    public static event Action<CBLocation, CBImpressionError> didFailToLoadMoreApps;
+    public static event Action<CBLocation> didDismissMoreApps;
+    public static event Action<CBLocation> didCloseMoreApps;
+    public static event Action<CBLocation> didClickMoreApps;
+    public static event Action<CBLocation> didCacheMoreApps;
+    public static event Action<CBLocation> didDisplayMoreApps;
+
+    public static event Action<CBLocation, CBClickError> didFailToRecordClick;
+
+    public static event Action<CBLocation, CBImpressionError> didFailToLoadRewardedVideo;
+    public static event Action<CBLocation> didDismissRewardedVideo;
+    public static event Action<CBLocation> didCloseRewardedVideo;
+    public static event Action<CBLocation> didClickRewardedVideo;
+    public static event Action<CBLocation> didCacheRewardedVideo;
+    public static event Action<CBLocation, int> didCompleteRewardedVideo;
+    public static event Action<CBLocation> didDisplayRewardedVideo;
+
+    public static event Action<CBLocation> didCacheInPlay;
+    public static event Action<CBLocation, CBImpressionError> didFailToLoadInPlay;
+
+    public static event Action didPauseClickForConfirmation;
+
+    /// <summary>
+    /// No ad is served: every cache and show fails with NoAdFound. Default: ADS_NO_FILL names "chartboost".
+    /// </summary>
+    public static bool NoFill { get; set; } = ("," + Environment.GetEnvironmentVariable("ADS_NO_FILL") + ",").ToLower().Replace(" ", "").Contains(",chartboost,");
+
+    /// <summary>
+    /// Seconds a shown ad stays on screen before the user closes it; below 0 it is never closed.
+    /// Default: ADS_SHOW_SECONDS, else 1.
+    /// </summary>
+    public static float ShowSeconds { get; set; } = float.TryParse(Environment.GetEnvironmentVariable("ADS_SHOW_SECONDS"),
+      System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds) ? seconds : 1;
+
+    /// <summary>
+    /// The dashboard sets the reward of a rewarded video; here every completed one gives this amount.
+    /// </summary>
+    const int REWARD = 1;
+
+    static Chartboost _sdk;
+    readonly HashSet<string> cached = new HashSet<string>();
+    readonly List<KeyValuePair<float, Action>> pending = new List<KeyValuePair<float, Action>>();
+
+    static Chartboost sdk
+    {
+      get
+      {
+        if (_sdk == null)
+        {
+          Debug.Log("Chartboost: start " + CBSettings.Instance.androidAppId);
+          GameObject go = new GameObject("Chartboost");
+          DontDestroyOnLoad(go);
+          _sdk = go.AddComponent<Chartboost>();
+        }
+        return _sdk;
+      }
+    }
+
+    void OnDestroy()
+    {
+      if (_sdk == this)
+        _sdk = null;
+    }
+
+    /// <summary>
+    /// Runs the callbacks that are due; one queued while they run waits for the next frame.
+    /// </summary>
+    void Update()
+    {
+      List<KeyValuePair<float, Action>> due = pending.FindAll(p => p.Key <= Time.realtimeSinceStartup);
+      foreach (KeyValuePair<float, Action> p in due)
+      {
+        pending.Remove(p);
+        p.Value();
+      }
+    }
+
+    static void later(float seconds, Action action)
+    {
+      sdk.pending.Add(new KeyValuePair<float, Action>(Time.realtimeSinceStartup + Math.Max(seconds, 0), action));
+    }
+
+    static void cache(string kind, CBLocation location, Action<CBLocation> onCache, Func<Action<CBLocation, CBImpressionError>> onFail)
+    {
+      Debug.Log("Chartboost: cache" + kind + " " + location);
+      later(0, delegate
+      {
+        if (NoFill)
+        {
+          onFail()?.Invoke(location, CBImpressionError.NoAdFound);
+          return;
+        }
+        sdk.cached.Add(kind + "/" + location);
+        onCache(location);
+      });
+    }
+
+    /// <summary>
+    /// Only a cached ad is shown; the display is followed, after ShowSeconds, by the close and then
+    /// the dismiss, and with auto-caching on by a new cache. Without recache nothing needs a cache.
+    /// </summary>
+    static void show(string kind, CBLocation location, Action<CBLocation> onDisplay, Action<CBLocation> onClose, Action<CBLocation> onDismiss, Func<Action<CBLocation, CBImpressionError>> onFail, Action<CBLocation> recache)
+    {
+      Debug.Log("Chartboost: show" + kind + " " + location);
+      string key = kind + "/" + location;
+      later(0, delegate
+      {
+        if (recache == null ? NoFill : !sdk.cached.Remove(key))
+        {
+          onFail()?.Invoke(location, CBImpressionError.NoAdFound);
+          return;
+        }
+        onDisplay(location);
+        if (ShowSeconds < 0)
+          return;
+        later(ShowSeconds, delegate
+        {
+          onClose(location);
+          onDismiss(location);
+          if (CBExternal.autoCacheAds && recache != null)
+            recache(location);
+        });
+      });
+    }
+
+    public static void cacheInterstitial(CBLocation location)
+    {
+      cache("Interstitial", location, l => didCacheInterstitial?.Invoke(l), () => didFailToLoadInterstitial);
+    }
+
+    public static bool hasInterstitial(CBLocation location)
+    {
+      return sdk.cached.Contains("Interstitial/" + location);
+    }
+
+    public static void showInterstitial(CBLocation location)
+    {
+      show("Interstitial", location, l => didDisplayInterstitial?.Invoke(l), l => didCloseInterstitial?.Invoke(l),
+        l => didDismissInterstitial?.Invoke(l), () => didFailToLoadInterstitial, cacheInterstitial);
+    }
+
+    public static void cacheRewardedVideo(CBLocation location)
+    {
+      cache("RewardedVideo", location, l => didCacheRewardedVideo?.Invoke(l), () => didFailToLoadRewardedVideo);
+    }
+
+    public static bool hasRewardedVideo(CBLocation location)
+    {
+      return sdk.cached.Contains("RewardedVideo/" + location);
+    }
+
+    /// <summary>
+    /// A watched rewarded video completes before it closes.
+    /// </summary>
+    public static void showRewardedVideo(CBLocation location)
+    {
+      show("RewardedVideo", location, l => didDisplayRewardedVideo?.Invoke(l),
+        l => { didCompleteRewardedVideo?.Invoke(l, REWARD); didCloseRewardedVideo?.Invoke(l); },
+        l => didDismissRewardedVideo?.Invoke(l), () => didFailToLoadRewardedVideo, cacheRewardedVideo);
+    }
+
+    /// <summary>
+    /// The more-apps page needs no cache: it is fetched and shown at once, behind a loading view when
+    /// that is set.
+    /// </summary>
+    public static void showMoreApps(CBLocation location)
+    {
+      if (CBExternal.shouldDisplayLoadingViewForMoreApps)
+        Debug.Log("Chartboost: loading view");
+      show("MoreApps", location, l => didDisplayMoreApps?.Invoke(l), l => didCloseMoreApps?.Invoke(l),
+        l => didDismissMoreApps?.Invoke(l), () => didFailToLoadMoreApps, null);
+    }
+  }
+}

@@ -1,0 +1,41 @@
+// Stand-in for NGUI's TweenAlpha: fades the widget (or else the panel) on the same object from -> to.
+using UnityEngine;
+
+public class TweenAlpha : UITweener
+{
+    public float from = 1f;
+    public float to = 1f;
+
+    private UIWidget mWidget;
+    private UIPanel mPanel;
+
+    public float value
+    {
+        get
+        {
+            Find();
+            if (mWidget != null) return mWidget.alpha;
+            return mPanel != null ? mPanel.alpha : 1f;
+        }
+        set
+        {
+            Find();
+            if (mWidget != null) mWidget.alpha = value;
+            else if (mPanel != null) mPanel.alpha = value;
+        }
+    }
+
+    private void Find()
+    {
+        if (mWidget == null && mPanel == null)
+        {
+            mWidget = GetComponent<UIWidget>();
+            mPanel = GetComponent<UIPanel>();
+        }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        value = from * (1f - factor) + to * factor;
+    }
+}

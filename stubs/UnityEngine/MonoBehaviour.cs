@@ -1,0 +1,79 @@
+// Stand-in for the Unity engine's API: MonoBehaviour (messages, coroutines, Invoke) and the yield instructions.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class YieldInstruction { }
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal float m_Seconds;
+		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
+	}
+
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+	/// <summary>A running coroutine; yield it to wait until it ends.</summary>
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour m_owner;
+		internal string m_methodName;
+		internal IEnumerator m_routine;
+		internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
+		internal bool m_done;
+		internal int m_waitFrame;
+		internal double m_waitTime;
+		internal bool m_endOfFrame;
+		internal Coroutine m_waitOn;
+		internal Coroutine() { }
+	}
+
+	public abstract class CustomYieldInstruction : IEnumerator
+	{
+		public abstract bool keepWaiting { get; }
+		public object Current { get { return null; } }
+		public bool MoveNext() { return keepWaiting; }
+		public void Reset() { }
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		[NonSerialized] internal Action m_update, m_lateUpdate, m_onGUI;
+		public bool useGUILayout = true;
+
+		public static void print(object message) { Debug.Log(message); }
+
+		/// <summary>Runs the routine at once up to its first yield; it then resumes each frame as its yields ask.</summary>
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
+		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			IEnumerator routine = Engine.CallForRoutine(this, methodName, value);
+			return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
+		}
+		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.m_methodName == methodName); }
+		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.m_routine == routine); }
+		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
+		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
+
+		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
+		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
+		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
+		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
+		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
+
+		internal override void EngineAwake() { Engine.CallMessage(this, "Awake"); }
+		internal override void EngineEnable()
+		{
+			if (!m_started && !m_startQueued) Engine.QueueStart(this);
+			Engine.CallMessage(this, "OnEnable");
+		}
+		internal override void EngineDisable() { Engine.CallMessage(this, "OnDisable"); }
+		internal override void EngineDestroy() { Engine.CallMessage(this, "OnDestroy"); }
+	}
+}

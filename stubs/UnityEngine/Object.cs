@@ -1,0 +1,78 @@
+// Stand-in for the Unity engine's API: the base Object (names, null-on-destroy, Instantiate, Destroy, Find, DontDestroyOnLoad).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	[Flags]
+	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+
+	public class Object
+	{
+		static int sNextId;
+		[NonSerialized] internal int m_id = ++sNextId;
+		[NonSerialized] internal string m_name = "";
+		[NonSerialized] internal bool m_destroyed;
+		[NonSerialized] HideFlags m_hideFlags;
+
+		public virtual string name { get { return m_name; } set { m_name = value; } }
+		public HideFlags hideFlags { get { return m_hideFlags; } set { m_hideFlags = value; } }
+		public int GetInstanceID() { return m_id; }
+
+		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+		public override bool Equals(object o) { return o == null ? !IsAlive(this) : o is Object && this == (Object)o; }
+		public override int GetHashCode() { return m_id; }
+
+		static bool IsAlive(Object o) { return (object)o != null && !o.m_destroyed; }
+
+		/// <summary>A destroyed object compares equal to null, as in the engine.</summary>
+		public static bool operator ==(Object a, Object b)
+		{
+			if ((object)a == null) return !IsAlive(b);
+			if ((object)b == null) return !IsAlive(a);
+			return ReferenceEquals(a, b);
+		}
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+		public static implicit operator bool(Object o) { return IsAlive(o); }
+
+		internal virtual Object ShallowClone() { Object c = (Object)MemberwiseClone(); c.m_id = ++sNextId; c.m_destroyed = false; return c; }
+
+		public static Object Instantiate(Object original) { return Serialization.Instantiate(original, null, false, Vector3.zero, Quaternion.identity); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Serialization.Instantiate(original, null, true, position, rotation); }
+		public static Object Instantiate(Object original, Transform parent) { return Serialization.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+
+		/// <summary>Destroyed at the end of the frame (or after t seconds).</summary>
+		public static void Destroy(Object obj) { Destroy(obj, 0f); }
+		public static void Destroy(Object obj, float t) { if ((object)obj != null) Engine.QueueDestroy(obj, t); }
+		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
+		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
+		public static void DestroyObject(Object obj) { Destroy(obj); }
+
+		/// <summary>Components (or GameObjects) of the type on objects active in the hierarchy.</summary>
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			List<Object> found = new List<Object>();
+			foreach (GameObject go in Engine.LiveObjects())
+			{
+				if (!go.activeInHierarchy) continue;
+				if (type.IsInstanceOfType(go)) { found.Add(go); continue; }
+				foreach (Component c in go.m_components)
+					if (!c.m_destroyed && type.IsInstanceOfType(c)) found.Add(c);
+			}
+			return found.ToArray();
+		}
+		public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
+		public static Object FindObjectOfType(Type type) { Object[] a = FindObjectsOfType(type); return a.Length > 0 ? a[0] : null; }
+		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+
+		/// <summary>Keeps the object's root GameObject (and so the whole tree) across LoadLevel.</summary>
+		public static void DontDestroyOnLoad(Object target)
+		{
+			GameObject go = target as GameObject;
+			if (go == null && target is Component) go = ((Component)target).gameObject;
+			if (go == null) return;
+			go.transform.root.gameObject.m_kept = true;
+		}
+	}
+}
