@@ -18,6 +18,11 @@ public class BallGameViewController : MonoBehaviour {
 	public BallTrigger[] ballTriggers;
 
 	/// <summary>
+	/// Holds the collection book; shown only while a character is being chosen.
+	/// </summary>
+	public GameObject go_book;
+
+	/// <summary>
 	/// Inactive template of the ball; each launch fires a copy.
 	/// </summary>
 	public GameObject go_ball;
@@ -45,6 +50,7 @@ public class BallGameViewController : MonoBehaviour {
 
 		AudioSet.PlayOneShot("click");
 
+		go_book.SetActive(true);
 		CollectionViewController.GetInstance().b_selectionMode = true;
 		CollectionViewController.GetInstance().enableCollectionView(true);
 	}
@@ -54,6 +60,7 @@ public class BallGameViewController : MonoBehaviour {
 		ballStartView.SetCharAndElements(_s_charID);
 
 		CollectionViewController.GetInstance().enableCollectionView(false);
+		go_book.SetActive(false);
 	}
 
 	/// <summary>
@@ -191,6 +198,7 @@ public class BallGameViewController : MonoBehaviour {
 
 	void Start () {
 		addListeners();
+		go_book.SetActive(false);
 
 		for(int triggerCount = 0; triggerCount < ballTriggers.Length; triggerCount++) {
 			ballTriggers[triggerCount].OnTrigger = _OnBallTrigger;

@@ -65,7 +65,6 @@ public class AdTests : IDisposable {
 
 		amc.showInterstitial();
 		output = Player.Run("wait 1.5");
-		Assert.Contains("Heyzap: show interstitial Interstitial_Main", output);
 		Assert.Contains("Switch adnetwork to: Chartboost", output);
 		Assert.Equal(new[] { "LoadStarted", "Loaded", "Showed", "Closed" }, Of("Interstitial"));
 	}

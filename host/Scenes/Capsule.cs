@@ -22,6 +22,7 @@ public static class Capsule {
 	static void Main() {
 		GameViewController gvc = Kit.Add<GameViewController>("GameView");
 		gvc.uis_back = Kit.Add<UISprite>("BackBtn", gvc.gameObject);
+		gvc.uis_back.spriteName = "btn_back";
 		gvc.collider_back = gvc.uis_back.gameObject.AddComponent<BoxCollider>();
 
 		CachaponController cc = Machine();
@@ -42,8 +43,7 @@ public static class Capsule {
 		cc.ballColor = new string[] { "ball_red", "ball_blue", "ball_green", "ball_yellow" };
 		cc.specialBall = "ball_gold";
 
-		UISprite machine = Kit.Add<UISprite>("CachaBtn", go);
-		machine.spriteName = "cacha_btn";
+		UISprite machine = Sprite("CachaBtn", go, "cacha_btn");
 		cc.collider_cachapon = machine.gameObject.AddComponent<BoxCollider>();
 		CachaponBtn btn = Btn(machine.gameObject, cc, CachaponBtnType.Cachapon);
 		btn.uis_root = machine;
@@ -53,8 +53,8 @@ public static class Capsule {
 		cc.tp_cachaBtn = Tween(machine.gameObject.AddComponent<TweenPosition>(), 1f);
 		cc.tp_cachaBtn.to = new Vector3(0, 10, 0);
 		cc.animationCurve_cacheBtn = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
-		cc.go_normalCachaBtn = Kit.Add<UISprite>("NormalCachaBtn", machine.gameObject).gameObject;
-		cc.go_specialCachaBtn = Kit.Add<UISprite>("SpecialCachaBtn", machine.gameObject).gameObject;
+		cc.go_normalCachaBtn = Sprite("NormalCachaBtn", machine.gameObject, "cacha_btn_normal").gameObject;
+		cc.go_specialCachaBtn = Sprite("SpecialCachaBtn", machine.gameObject, "cacha_btn_special").gameObject;
 
 		cc.uis_cahcaBall = Kit.Add<UISprite>("Ball", go);
 		Btn(cc.uis_cahcaBall.gameObject, cc, CachaponBtnType.GetCacha);
@@ -82,15 +82,20 @@ public static class Capsule {
 	}
 
 	static UISprite CoinBtn(string name, CachaponController cc, CachaponCoinType type, out UISprite icon, out TweenColor tc) {
-		UISprite sprite = Kit.Add<UISprite>(name, cc.gameObject);
-		sprite.spriteName = name == "CoinBtn" ? "btn_coin" : "btn_spCoin";
+		UISprite sprite = Sprite(name, cc.gameObject, name == "CoinBtn" ? "btn_coin" : "btn_spCoin");
 		CachaponCoinBtn btn = sprite.gameObject.AddComponent<CachaponCoinBtn>();
 		btn.cachaponController = cc;
 		btn.cachaponCoinType = type;
-		icon = Kit.Add<UISprite>("Icon", sprite.gameObject);
+		icon = Sprite("Icon", sprite.gameObject, name == "CoinBtn" ? "icon_coin" : "icon_spCoin");
 		tc = Tween(sprite.gameObject.AddComponent<TweenColor>(), 1f);
 		tc.style = UITweener.Style.PingPong;
 		tc.to = new Color(1f, 1f, 0.6f, 1f);
+		return sprite;
+	}
+
+	static UISprite Sprite(string name, GameObject parent, string spriteName) {
+		UISprite sprite = Kit.Add<UISprite>(name, parent);
+		sprite.spriteName = spriteName;
 		return sprite;
 	}
 
@@ -132,7 +137,7 @@ public static class Capsule {
 		gcvc.ts_cachaponResult = Tween(gcvc.uit_cachaponResult.gameObject.AddComponent<TweenScale>(), 0.5f);
 		gcvc.ts_cachaponResult.from = Vector3.zero;
 		Kit.Wire(gcvc.ts_cachaponResult.onFinished, gcvc, "finishResult");
-		gcvc.uis_labelBG = Kit.Add<UISprite>("ResultLabelBG", gcvc.go_root);
+		gcvc.uis_labelBG = Sprite("ResultLabelBG", gcvc.go_root, "result_label_bg");
 		gcvc.uiLabel_cachaponName = Kit.Add<UILabel>("ResultName", gcvc.go_root);
 		gcvc.ps_open = Kit.Add<ParticleSystem>("OpenEffect", gcvc.go_root);
 		gcvc.ps_open.playOnAwake = false;

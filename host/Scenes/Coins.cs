@@ -21,6 +21,7 @@ public static class Coins {
 	/// </summary>
 	public static CoinBarViewController CoinBar(GameObject parent = null) {
 		CoinBarViewController bar = Kit.Fill(Kit.Add<CoinBarViewController>("CoinBar", parent));
+		bar.uiLabel_max.text = "MAX";
 		Kit.Wire(bar.tt_coinIcon.onFinished, bar, "finishedCoinAnimation");
 		return bar;
 	}

@@ -9,7 +9,9 @@ public static class Collection {
 		// The book's buttons answer only while it is open.
 		cvc.gameObject.AddComponent<TitleViewController>().collectionViewController = cvc;
 		GameObject buttonGroup = GameObject.Find("ButtonGroupPanel/Root");
-		Kit.OnClick(Kit.Obj("CollectionBtn", buttonGroup), () => cvc.enableCollectionView(true));
+		GameObject btn = Kit.Obj("CollectionBtn", buttonGroup);
+		btn.AddComponent<UISprite>().spriteName = "btn_collection";
+		Kit.OnClick(btn, () => cvc.enableCollectionView(true));
 	}
 
 	/// <summary>
@@ -23,13 +25,15 @@ public static class Collection {
 		cvc.c_disable = Color.gray;
 		cvc.uiLabel_Page = Kit.Add<UILabel>("PageLabel", cvc.gameObject);
 		cvc.go_pool = Kit.Obj("Pool", cvc.gameObject);
-		for (int i = 0; i < 12; i++) Kit.Fill(Kit.Add<CollectionPageBtn>("Slot" + i, cvc.go_pool));
+		for (int i = 0; i < 12; i++) Kit.Fill(Kit.Add<CollectionPageBtn>("Slot" + i, cvc.go_pool)).uis_ownedBg.spriteName = "owned_bg";
 		cvc.getRef();
 		cvc.uis_preivousPage = ViewBtn("PrevBtn", cvc, CollectionBtnType.Preiveous);
 		cvc.uis_nextPage = ViewBtn("NextBtn", cvc, CollectionBtnType.Next);
-		ViewBtn("NormalBtn", cvc, CollectionBtnType.Normal);
-		ViewBtn("SpecialBtn", cvc, CollectionBtnType.Special);
-		ViewBtn("BookCloseBtn", cvc, CollectionBtnType.Close);
+		cvc.uis_preivousPage.spriteName = "arrow_previous";
+		cvc.uis_nextPage.spriteName = "arrow_next";
+		ViewBtn("NormalBtn", cvc, CollectionBtnType.Normal).spriteName = "btn_normal";
+		ViewBtn("SpecialBtn", cvc, CollectionBtnType.Special).spriteName = "btn_special";
+		ViewBtn("BookCloseBtn", cvc, CollectionBtnType.Close).spriteName = "btn_close";
 
 		CollectionObjViewController covc = Kit.Fill(Kit.Add<CollectionObjViewController>("CollectionObjView", parent));
 		foreach (CollectionObjBtnType type in new[] { CollectionObjBtnType.Sell, CollectionObjBtnType.Close }) {

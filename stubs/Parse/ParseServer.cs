@@ -1,4 +1,4 @@
-// Stand-in for the Parse server: each class's rows as a JSON array in a folder (PARSE_DATA_DIR, else the repo's stubs/Parse/data); what runs write goes to <save folder>/Parse.
+// Stand-in for the Parse server: each class's rows as a JSON array in a folder (PARSE_DATA_DIR, else the starting rows shipped in Resources/ParseServer); what runs write goes to <save folder>/Parse.
 using System;
 using System.Globalization;
 using System.IO;
@@ -108,19 +108,10 @@ internal static class ParseServer {
 	}
 
 	/// <summary>
-	/// PARSE_DATA_DIR, else stubs/Parse/data found upwards from the program's folder or the working folder.
+	/// PARSE_DATA_DIR, else the starting rows copied with the build's Resources.
 	/// </summary>
 	static string dataDir() {
 		string dir = Environment.GetEnvironmentVariable("PARSE_DATA_DIR");
-		if(!string.IsNullOrEmpty(dir))
-			return dir;
-		foreach(string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() }) {
-			for(DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent) {
-				string data = Path.Combine(d.FullName, "stubs", "Parse", "data");
-				if(Directory.Exists(data))
-					return data;
-			}
-		}
-		return Path.Combine("stubs", "Parse", "data");
+		return string.IsNullOrEmpty(dir) ? Path.Combine(AppContext.BaseDirectory, "Resources", "ParseServer") : dir;
 	}
 }

@@ -15,6 +15,8 @@ namespace UnityEngine
 
 	public static class Application
 	{
+		static Application() { ResetToDefault(); }
+
 		/// <summary>GAME_PLATFORM (a RuntimePlatform name), default Android.</summary>
 		public static RuntimePlatform platform { get; set; }
 		/// <summary>GAME_OFFLINE=1 gives NotReachable, else ReachableViaLocalAreaNetwork.</summary>

@@ -512,22 +512,26 @@ namespace UnityEngine
 				co.m_waitFrame = frameCount;
 				co.m_waitTime = 0;
 				if (y is WaitForSeconds) co.m_waitTime = timeD + ((WaitForSeconds)y).m_Seconds;
-				else if (y is WaitForEndOfFrame) co.m_endOfFrame = inFrame;
+				else if (y is WaitForEndOfFrame) { co.m_endOfFrame = true; if (inFrame && !inEndOfFrame) co.m_waitFrame--; }
 				else if (y is Coroutine) co.m_waitOn = (Coroutine)y;
 				return;
 			}
 		}
 
+		static bool inEndOfFrame;
+
 		static void RunCoroutines(bool endOfFrame)
 		{
+			inEndOfFrame = endOfFrame;
 			for (int i = 0; i < coroutines.Count; i++)
 			{
 				Coroutine co = coroutines[i];
 				if (co.m_done || co.m_endOfFrame != endOfFrame) continue;
 				if (co.m_waitOn != null) { if (!co.m_waitOn.m_done) continue; }
-				else if (!endOfFrame && (frameCount <= co.m_waitFrame || timeD + 1e-6 < co.m_waitTime)) continue;
+				else if (frameCount <= co.m_waitFrame || timeD + 1e-6 < co.m_waitTime) continue;
 				Step(co);
 			}
+			inEndOfFrame = false;
 		}
 
 		internal static void StopCoroutines(MonoBehaviour mb, Predicate<Coroutine> which)

@@ -50,7 +50,7 @@ namespace UnityEngine
 		/// <summary>Activating runs Awake (first time) and OnEnable down the tree; deactivating runs OnDisable and stops coroutines.</summary>
 		public void SetActive(bool value)
 		{
-			if (m_activeSelf == value) return;
+			if (m_activeSelf == value || m_destroyed) return;
 			bool before = activeInHierarchy;
 			m_activeSelf = value;
 			bool after = activeInHierarchy;

@@ -32,8 +32,11 @@ namespace UnityEngine
 		public static void SetTap() { SetTap(new Vector2(Screen.width / 2f, Screen.height / 2f)); }
 		public static void SetTap(Vector2 screenPosition) { pendingTap = true; pendingPos = screenPosition; }
 
+		static bool live;
+
 		internal static void BeginFrame()
 		{
+			live = true;
 			buttons.Clear();
 			buttons.UnionWith(pendingButtons);
 			pendingButtons.Clear();
@@ -48,6 +51,7 @@ namespace UnityEngine
 
 		internal static void EndFrame()
 		{
+			live = false;
 			buttons.Clear();
 			current = new Touch[0];
 		}
@@ -56,7 +60,7 @@ namespace UnityEngine
 		{
 			pendingButtons.Clear();
 			buttons.Clear();
-			pendingTap = tapDown = tapUp = false;
+			pendingTap = tapDown = tapUp = live = false;
 			current = new Touch[0];
 			mousePosition = Vector3.zero;
 		}
@@ -64,12 +68,13 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; private set; }
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static bool touchSupported { get { return true; } }
-		public static bool anyKeyDown { get { return buttons.Count > 0 || tapDown; } }
+		public static bool anyKeyDown { get { return buttons.Count > 0 || Down; } }
 		public static bool anyKey { get { return anyKeyDown; } }
 
-		public static bool GetMouseButtonDown(int button) { return button == 0 && tapDown; }
-		public static bool GetMouseButton(int button) { return button == 0 && tapDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && tapUp && !tapDown; }
+		static bool Down { get { return live && tapDown; } }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && Down; }
+		public static bool GetMouseButton(int button) { return button == 0 && Down; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && live && tapUp && !tapDown; }
 
 		public static bool GetButtonDown(string buttonName) { return buttons.Contains(buttonName); }
 		public static bool GetButton(string buttonName) { return buttons.Contains(buttonName); }
@@ -85,7 +90,7 @@ namespace UnityEngine
 				case KeyCode.Space: return buttons.Contains("Jump") || buttons.Contains("space");
 				case KeyCode.Return: return buttons.Contains("Submit") || buttons.Contains("return");
 				case KeyCode.Escape: return buttons.Contains("Cancel") || buttons.Contains("escape");
-				case KeyCode.Mouse0: return tapDown;
+				case KeyCode.Mouse0: return Down;
 				default: return false;
 			}
 		}

@@ -186,6 +186,8 @@ namespace UnityEngine
 		/// <summary>Bounciness when neither collider has a material.</summary>
 		public static float defaultBounciness { get; set; } = 0.5f;
 
+		static Physics2D() { ResetToDefault(); }
+
 		class Contact { public Collider2D a, b; public bool trigger; public Vector2 point, normal, relVel; }
 
 		internal static void ResetToDefault() { gravity = new Vector2(0, -9.81f); velocityThreshold = 1f; defaultBounciness = 0.5f; Array.Clear(ignoreLayers, 0, ignoreLayers.Length); }

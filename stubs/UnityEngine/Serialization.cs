@@ -29,12 +29,12 @@ namespace UnityEngine
 			else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) r = IsSerializable(t.GetGenericArguments()[0]);
 			else if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract || t.IsGenericType) r = false;
 			else if (t.Namespace != null && t.Namespace.StartsWith("System")) r = false;
-			else r = (t.Attributes & TypeAttributes.Serializable) != 0;
+			else r = t.IsDefined(typeof(SerializableAttribute), false);
 			serializable[t] = r;
 			return r;
 		}
 
-		static bool Skip(FieldInfo f) { return f.IsStatic || f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0 || !IsSerializable(f.FieldType); }
+		static bool Skip(FieldInfo f) { return f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !IsSerializable(f.FieldType); }
 
 		/// <summary>Fields the inspector shows: public or [SerializeField].</summary>
 		static FieldInfo[] InspectorFields(Type t)

@@ -1,0 +1,221 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+public class BallTests {
+	static GameController GC { get { return GameController.GetInstance(); } }
+
+	static BallGameController Game { get { return BallGameController.Instance; } }
+
+	static BallGameViewController View { get { return BallGameViewController.Instance; } }
+
+	static int Coins { get { return GC.currentPlayerData.coin; } }
+
+	/// <summary>
+	/// Boots with the given copies of c01 owned, then opens the ball game from the main view's button.
+	/// </summary>
+	static void Enter(int owned = 1) {
+		Player.Start();
+		Player.Run("wait 0.2");
+		for (int i = 0; i < owned; i++) GC.getCachapon("c01");
+		Player.Run("click BallGameBtn");
+		Player.Run("wait 0.5");
+		Assert.Equal("CapsuleToy_BallGame", Application.loadedLevelName);
+	}
+
+	static void Choose() {
+		Player.Run("click BetChar");
+		Player.Run("click Slot0");
+		Player.Run("wait 0.1");
+	}
+
+	/// <summary>
+	/// OK, the opening until the launcher swings, a tap, and the flight until the ball lands; returns the landed slot.
+	/// </summary>
+	static int PlayUntilLanded() {
+		Player.Run("click OkBtn");
+		Player.Run("wait 4");
+		Assert.Equal(BallGameController.State.MovingLauncher, Game.state);
+		float before = View.ballLauncher.trans_body.eulerAngles.z;
+		Player.Run("wait 0.3");
+		Assert.NotEqual(before, View.ballLauncher.trans_body.eulerAngles.z);
+
+		string run = Player.Run("tap") + Player.Run("wait 3");
+		Assert.Equal(BallGameController.State.End, Game.state);
+		int slot = int.Parse(Regex.Match(run, @"- BALL - slot (\d)").Groups[1].Value);
+		// The ball really lies in the hole whose trigger reported.
+		GameObject ball = Engine.Objects.First(o => o.activeInHierarchy && o.GetComponent<Ball>() != null);
+		Assert.True(Mathf.Abs(ball.transform.position.x - View.ballTriggers[slot].transform.position.x) < 0.9f);
+		return slot;
+	}
+
+	static void Confirm() {
+		Player.Run("wait 1.1");
+		Player.Run("click ConfirmBtn");
+		Player.Run("wait 1");
+	}
+
+	[Fact]
+	public void ARoundPaysFillsTheSlotsAndGivesTheRewardOfTheSlotHit() {
+		Enter();
+		BallStartView start = View.ballStartView;
+		Assert.False(start.col_ok.enabled);
+		Player.Run("click OkBtn");
+		Assert.Equal(BallGameController.State.Begin, Game.state);
+
+		Choose();
+		Assert.Equal("icon_unlocked_c01", start.spr_char.spriteName);
+		Assert.True(start.col_ok.enabled);
+		Assert.False(View.go_book.activeSelf);
+
+		int coins = Coins;
+		Player.Run("click OkBtn");
+		Assert.Equal(coins - GC.eachBallPrice, Coins);
+		Assert.Equal(Game.l_normalRewardSet.OrderBy(r => r), Game.l_rewards.OrderBy(r => r));
+
+		int slot = PlayUntilLanded();
+		for (int i = 0; i < 7; i++) {
+			UISprite icon = View.ballSlot.spr_slots[i];
+			if (Game.l_rewards[i] == BallGameReward.Loss) Assert.False(icon.gameObject.activeSelf);
+			else if (i != slot) Assert.Equal(View.l_rewardSprNames[(int)Game.l_rewards[i]], icon.spriteName);
+		}
+		BallGameReward reward = Game.l_rewards[slot];
+		Assert.Equal(reward, Game.currentReward);
+		Assert.True(View.ballSlot.spr_lights[slot].gameObject.activeSelf);
+		Assert.True(View.ballRewardView.parent.activeSelf);
+
+		coins = Coins;
+		Player.Run("wait 1.1");
+		Player.Run("click ConfirmBtn");
+		int gain = reward == BallGameReward.Gain_1000 ? 1000 : reward == BallGameReward.Gain_500 ? 500 : 0;
+		Assert.Equal(coins + gain, Coins);
+		Assert.Equal(0, GC.checkOwnedCachpon("c01"));
+
+		// The next round opens with no character left to bet.
+		Player.Run("wait 1");
+		Assert.Equal(BallGameController.State.Begin, Game.state);
+		Assert.True(start.parent.activeSelf);
+		Assert.False(View.ballRewardView.parent.activeSelf);
+		Assert.False(start.col_ok.enabled);
+	}
+
+	[Fact]
+	public void EachRewardIsAppliedAndTheBetCharacterRemoved() {
+		Enter(4);
+		Choose();
+		foreach (BallGameReward reward in new[] { BallGameReward.Gain_1000, BallGameReward.Gain_500, BallGameReward.New, BallGameReward.Loss }) {
+			Game.d_b_testReward = true;
+			Game.d_testReward = reward;
+			int owned = GC.checkOwnedCachpon("c01");
+			PlayUntilLanded();
+			BallRewardView rv = View.ballRewardView;
+			Assert.Equal(reward == BallGameReward.Loss, rv.go_loss.activeSelf);
+			Assert.Equal(reward == BallGameReward.Gain_1000 || reward == BallGameReward.Gain_500, rv.go_gain.activeSelf);
+			Assert.Equal(reward == BallGameReward.New, rv.go_new.activeSelf);
+			string newChar = Game.s_rewardChar;
+			if (reward == BallGameReward.New) {
+				Assert.Equal(0, GC.checkOwnedCachpon(newChar));
+				Assert.Equal("icon_unlocked_" + newChar, rv.spr_new.spriteName);
+				Assert.Equal(Localization.Get(GC.getCachaponName(newChar)) + "!", rv.lbl_new.text);
+			} else if (reward != BallGameReward.Loss) {
+				Assert.Equal(reward == BallGameReward.Gain_1000 ? "1000" : "500", rv.lbl_gainValue.text);
+			}
+
+			Player.Run("wait 1.1");
+			int coins = Coins;
+			Player.Run("click ConfirmBtn");
+			Assert.Equal(coins + (reward == BallGameReward.Gain_1000 ? 1000 : reward == BallGameReward.Gain_500 ? 500 : 0), Coins);
+			Assert.Equal(owned - 1, GC.checkOwnedCachpon("c01"));
+			if (reward == BallGameReward.New) Assert.Equal(1, GC.checkOwnedCachpon(newChar));
+			Player.Run("wait 1");
+		}
+	}
+
+	[Fact]
+	public void ConfirmStaysLockedForTheWaitAfterTheFadeInStarts() {
+		Enter();
+		Choose();
+		Game.d_b_testReward = true;
+		Game.d_testReward = BallGameReward.Loss;
+		PlayUntilLanded();
+		Collider col = View.ballRewardView.btn_confirm.collider;
+		// Wait to the frame the result locks its button.
+		for (int i = 0; i < 120 && col.enabled; i++) Player.Run("wait 0.017");
+		Assert.False(col.enabled);
+
+		Player.Run("wait 0.9");
+		Player.Run("click ConfirmBtn");
+		Assert.Equal(BallGameController.State.End, Game.state);
+		Assert.Equal(1, GC.checkOwnedCachpon("c01"));
+
+		Player.Run("wait 0.15");
+		Player.Run("click ConfirmBtn");
+		Assert.Equal(BallGameController.State.GotReward, Game.state);
+		Assert.Equal(0, GC.checkOwnedCachpon("c01"));
+	}
+
+	[Fact]
+	public void RepeatedExtraRewardsNeverTakeTheLastSetAgain() {
+		Enter();
+		List<List<BallGameReward>> sets = new List<List<BallGameReward>> { Game.l_extraRewardSet1, Game.l_extraRewardSet2, Game.l_extraRewardSet3, Game.l_extraRewardSet4 };
+		System.Func<List<BallGameReward>, int> setOf = l => sets.FindIndex(s => s.OrderBy(r => r).SequenceEqual(l.OrderBy(r => r)));
+		int last = setOf(Game.GenerateExtraRewards(false));
+		HashSet<int> seen = new HashSet<int>();
+		for (int i = 0; i < 60; i++) {
+			int set = setOf(Game.GenerateExtraRewards(true));
+			Assert.NotEqual(last, set);
+			seen.Add(set);
+			last = set;
+		}
+		Assert.Equal(4, seen.Count);
+	}
+
+	[Fact]
+	public void ContextMenusOfLauncherAndAnimationsRun() {
+		Enter();
+		Transform body = View.ballLauncher.trans_body;
+		Player.Run("menu BallLauncher Activate");
+		Player.Run("wait 0.5");
+		float swung = body.eulerAngles.z;
+		Assert.NotEqual(0f, swung);
+		Player.Run("menu BallLauncher Deactivate");
+		Player.Run("wait 0.5");
+		Assert.Equal(swung, body.eulerAngles.z);
+		Player.Run("menu BallLauncher Reset");
+		Assert.Equal(0f, body.eulerAngles.z);
+
+		UISprite[] icons = View.ballSlot.spr_slots;
+		Player.Run("menu BallAnimations 2. Play Icon Fade In (delay 2 secs)");
+		Player.Run("wait 1.9");
+		Assert.All(icons, s => Assert.False(s.gameObject.activeSelf));
+		Player.Run("wait 1.5");
+		Assert.All(icons, s => Assert.True(s.gameObject.activeSelf && s.alpha == 1 && s.transform.localScale == Vector3.one));
+
+		Player.Run("menu BallAnimations 6. Add Prompt Icons");
+		Player.Run("wait 2.1");
+		Assert.All(icons, s => Assert.Equal(UITweener.Style.Loop, s.GetComponent<TweenScale>().style));
+		Player.Run("menu BallAnimations 7. Remove Prompt Icons");
+		Player.Run("wait 2.6");
+		Assert.All(icons, s => Assert.Null(s.GetComponent<TweenScale>()));
+
+		Player.Run("menu BallAnimations 3. Play Starting (delay 2 secs)");
+		Player.Run("wait 2.2");
+		Assert.True(View.tex_char.gameObject.activeSelf);
+		Player.Run("wait 2.5");
+		Assert.False(View.tex_char.gameObject.activeSelf);
+		Assert.False(View.spr_ball.gameObject.activeSelf);
+
+		Player.Run("menu BallAnimations 4. Play Get Reward");
+		UISprite reward = View.ballRewardView.spr_reward;
+		Assert.Equal(icons[0].spriteName, reward.spriteName);
+		Assert.False(icons[0].gameObject.activeSelf);
+		Player.Run("wait 3");
+		Assert.Equal(reward.transform.parent.Find("RewardSpot").position, reward.transform.position);
+
+		Player.Run("menu BallAnimations 5. Play Icon Fade Out (delay 2 secs)");
+		Player.Run("wait 2.6");
+		Assert.All(icons, s => Assert.False(s.gameObject.activeSelf));
+	}
+}
