@@ -72,7 +72,7 @@ public static class Player {
 			case "click": Send(arg, "OnClick"); break;
 			case "press":
 				GameObject go = Find(arg);
-				if (go != null) { go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver); go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver); }
+				if (Takes(go)) { go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver); go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver); }
 				break;
 			case "key": Input.SetButtonDown(arg); break;
 			case "tap": Input.SetTap(); break;
@@ -98,7 +98,17 @@ public static class Player {
 
 	static void Send(string name, string message) {
 		GameObject go = Find(name);
-		if (go != null) go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+		if (Takes(go)) go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>
+	/// A touch reaches an object as the UI camera's ray would: not through a collider that is off.
+	/// </summary>
+	static bool Takes(GameObject go) {
+		if (go == null) return false;
+		Collider c = go.GetComponent<Collider>();
+		if (c != null && !c.enabled) { Console.WriteLine("? " + go.name + " takes no touch"); return false; }
+		return true;
 	}
 
 	static void Menu(string name, string item) {

@@ -30,7 +30,8 @@ namespace Elixis
         }
 
         /// <summary>
-        /// The time until the last of the tweens ends: the longest delay plus duration.
+        /// The time until the last of the tweens ends: the longest delay plus duration, and the
+        /// frame a tween played now waits before it first moves.
         /// </summary>
         public static float GetTweensDuration(List<UITweener> _twns)
         {
@@ -41,7 +42,7 @@ namespace Elixis
                 _duration = Mathf.Max(_duration, _twns[i].delay + _twns[i].duration) ;
             }
 
-            return _duration ;
+            return _duration + Time.deltaTime ;
         }
 
         /// <summary>

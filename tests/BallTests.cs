@@ -32,7 +32,8 @@ public class BallTests {
 	}
 
 	/// <summary>
-	/// OK, the opening until the launcher swings, a tap, and the flight until the ball lands; returns the landed slot.
+	/// OK, the opening until the launcher swings, a tap, and the flight to the frame the ball enters a hole, then the
+	/// result's light and fade-in; returns the slot.
 	/// </summary>
 	static int PlayUntilLanded() {
 		Player.Run("click OkBtn");
@@ -42,8 +43,10 @@ public class BallTests {
 		Player.Run("wait 0.3");
 		Assert.NotEqual(before, View.ballLauncher.trans_body.eulerAngles.z);
 
-		string run = Player.Run("tap") + Player.Run("wait 3");
+		string run = Player.Run("tap");
+		for (int i = 0; i < 300 && Game.state != BallGameController.State.End; i++) run += Player.Run("wait 0.017");
 		Assert.Equal(BallGameController.State.End, Game.state);
+		Player.Run("wait 0.4");
 		int slot = int.Parse(Regex.Match(run, @"- BALL - slot (\d)").Groups[1].Value);
 		// The ball really lies in the hole whose trigger reported.
 		GameObject ball = Engine.Objects.First(o => o.activeInHierarchy && o.GetComponent<Ball>() != null);
@@ -139,18 +142,17 @@ public class BallTests {
 		Choose();
 		Game.d_b_testReward = true;
 		Game.d_testReward = BallGameReward.Loss;
+		// The fade-in starts 0.3 to 0.4 s after the ball lands, where PlayUntilLanded stops.
 		PlayUntilLanded();
-		Collider col = View.ballRewardView.btn_confirm.collider;
-		// Wait to the frame the result locks its button.
-		for (int i = 0; i < 120 && col.enabled; i++) Player.Run("wait 0.017");
-		Assert.False(col.enabled);
+		Assert.False(View.ballRewardView.btn_confirm.collider.enabled);
 
-		Player.Run("wait 0.9");
+		Player.Run("wait 0.8");
 		Player.Run("click ConfirmBtn");
 		Assert.Equal(BallGameController.State.End, Game.state);
 		Assert.Equal(1, GC.checkOwnedCachpon("c01"));
 
-		Player.Run("wait 0.15");
+		Player.Run("wait 0.25");
+		Assert.True(View.ballRewardView.btn_confirm.collider.enabled);
 		Player.Run("click ConfirmBtn");
 		Assert.Equal(BallGameController.State.GotReward, Game.state);
 		Assert.Equal(0, GC.checkOwnedCachpon("c01"));

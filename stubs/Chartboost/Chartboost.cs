@@ -11,6 +11,8 @@ namespace ChartboostSDK
   /// </summary>
   public class Chartboost : MonoBehaviour
   {
+    // Clicks, in-play ads and click confirmations never happen here, so their events are never raised.
+#pragma warning disable 0067
     public static event Action<CBLocation, CBImpressionError> didFailToLoadInterstitial;
     public static event Action<CBLocation> didDismissInterstitial;
     public static event Action<CBLocation> didCloseInterstitial;
@@ -39,6 +41,7 @@ namespace ChartboostSDK
     public static event Action<CBLocation, CBImpressionError> didFailToLoadInPlay;
 
     public static event Action didPauseClickForConfirmation;
+#pragma warning restore 0067
 
     /// <summary>
     /// No ad is served: every cache and show fails with NoAdFound. Default: ADS_NO_FILL names "chartboost".
