@@ -41,7 +41,9 @@ public class BallTests {
 		Assert.Equal(BallGameController.State.MovingLauncher, Game.state);
 		float before = View.ballLauncher.trans_body.eulerAngles.z;
 		Player.Run("wait 0.3");
-		Assert.NotEqual(before, View.ballLauncher.trans_body.eulerAngles.z);
+		float angle = View.ballLauncher.trans_body.eulerAngles.z;
+		Assert.NotEqual(before, angle);
+		if (angle > 180) angle -= 360;
 
 		string run = Player.Run("tap");
 		for (int i = 0; i < 300 && Game.state != BallGameController.State.End; i++) run += Player.Run("wait 0.017");
@@ -51,6 +53,8 @@ public class BallTests {
 		// The ball really lies in the hole whose trigger reported.
 		GameObject ball = Engine.Objects.First(o => o.activeInHierarchy && o.GetComponent<Ball>() != null);
 		Assert.True(Mathf.Abs(ball.transform.position.x - View.ballTriggers[slot].transform.position.x) < 0.9f);
+		// Fired along the launcher: turned to the left (negative angle) it lands left of the middle hole.
+		Assert.Equal(angle > 0, slot > 3);
 		return slot;
 	}
 
@@ -165,13 +169,18 @@ public class BallTests {
 		System.Func<List<BallGameReward>, int> setOf = l => sets.FindIndex(s => s.OrderBy(r => r).SequenceEqual(l.OrderBy(r => r)));
 		int last = setOf(Game.GenerateExtraRewards(false));
 		HashSet<int> seen = new HashSet<int>();
+		HashSet<string> orders = new HashSet<string>();
 		for (int i = 0; i < 60; i++) {
-			int set = setOf(Game.GenerateExtraRewards(true));
+			List<BallGameReward> rewards = Game.GenerateExtraRewards(true);
+			int set = setOf(rewards);
 			Assert.NotEqual(last, set);
 			seen.Add(set);
+			orders.Add(string.Join(",", rewards));
 			last = set;
 		}
 		Assert.Equal(4, seen.Count);
+		// Each draw is shuffled, so a set comes in more than one order.
+		Assert.True(orders.Count > seen.Count);
 	}
 
 	[Fact]

@@ -86,11 +86,10 @@ public static class BallGame {
 	/// The launcher's body swings about (0, 6); the ball appears one unit down its axis and is pushed along it.
 	/// </summary>
 	static BallLauncher Launcher(GameObject world) {
-		BallLauncher launcher = Kit.Add<BallLauncher>("BallLauncher", world);
+		BallLauncher launcher = Kit.Fill(Kit.Add<BallLauncher>("BallLauncher", world));
 		launcher.transform.position = new Vector3(0, 6, 0);
 		launcher.curve_move = AnimationCurve.Linear(0, 0, 1, 1);
 		launcher.f_impulse = 6;
-		Kit.Fill(launcher);
 		Sprite("LauncherBody", launcher.trans_body.gameObject, "ball_launcher");
 		launcher.trans_force.parent = launcher.trans_body;
 		launcher.trans_force.localPosition = Vector3.zero;
@@ -230,7 +229,9 @@ public static class BallGame {
 		anim.twn_ungenerate_icon = new BallAnimations.TWN_UNGENERATE_ICON();
 		anim.twn_ungenerate_icon.target = Template("UngenerateIcon", templates, 0.25f, Vector3.one, new Vector3(0, 0, 1), 1, 0);
 		anim.twn_prompt_icon = new BallAnimations.TWN_PROMPT_ICON();
-		anim.twn_prompt_icon.target = Template("PromptIcon", templates, 0.5f, Vector3.one, new Vector3(1.2f, 1.2f, 1), 1, 1);
+		// REMOVEPromptIcons pairs each copied tween with one clone, so the prompt holds a single tween.
+		anim.twn_prompt_icon.target = Kit.Obj("PromptIcon", templates).transform;
+		Tween(anim.twn_prompt_icon.target.gameObject.AddComponent<TweenScale>(), 0.5f).to = new Vector3(1.2f, 1.2f, 1);
 
 		// The character rises in, slides into the ball and shrinks; the ball drops in, bounces, and flies to the launcher.
 		anim.twn_start = new BallAnimations.TWN_START();
@@ -285,6 +286,7 @@ public static class BallGame {
 
 	static ParticleSystem Particles(string name, GameObject parent) {
 		ParticleSystem ps = Kit.Add<ParticleSystem>(name, parent);
+		ps.transform.localPosition = Vector3.zero;
 		ps.playOnAwake = false;
 		ps.loop = false;
 		ps.duration = 0.5f;
@@ -294,6 +296,7 @@ public static class BallGame {
 
 	static UISprite Sprite(string name, GameObject parent, string spriteName) {
 		UISprite s = Kit.Add<UISprite>(name, parent);
+		s.transform.localPosition = Vector3.zero;
 		s.spriteName = spriteName;
 		return s;
 	}

@@ -169,7 +169,6 @@ public static class Menus {
 
 		// The tiles are drawn by their own camera, cut to the panel's corners.
 		UIViewport viewport = Kit.Add<UIViewport>("CPCamera", go);
-		viewport.gameObject.AddComponent<Camera>();
 		viewport.sourceCamera = uiCamera;
 		viewport.topLeft = Kit.Obj("TopLeft", frame).transform;
 		viewport.topLeft.localPosition = new Vector3(-300, 100, 0);

@@ -15,42 +15,24 @@ namespace UnityEngine
 		public Transform transform { get { return m_go != null ? m_go.m_transform : null; } }
 		public override string name { get { return m_go != null ? m_go.name : m_name; } set { if (m_go != null) m_go.name = value; else m_name = value; } }
 		public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
-		public bool CompareTag(string t) { return m_go.CompareTag(t); }
 
 		public T GetComponent<T>() { return m_go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return m_go.GetComponent(type); }
-		public Component GetComponent(string type) { return m_go.GetComponent(type); }
 		public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return m_go.GetComponents(type); }
 		public T GetComponentInChildren<T>() { return m_go.GetComponentInChildren<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return m_go.GetComponentInChildren<T>(includeInactive); }
-		public Component GetComponentInChildren(Type type) { return m_go.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>() { return m_go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_go.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type) { return m_go.GetComponentsInChildren(type); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_go.GetComponentsInChildren(type, includeInactive); }
-		public T GetComponentInParent<T>() { return m_go.GetComponentInParent<T>(); }
-		public Component GetComponentInParent(Type type) { return m_go.GetComponentInParent(type); }
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return m_go.GetComponentsInParent<T>(includeInactive); }
 
 		public void SendMessage(string methodName) { m_go.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { m_go.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { m_go.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_go.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { m_go.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { m_go.BroadcastMessage(methodName, parameter); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { m_go.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_go.BroadcastMessage(methodName, parameter, options); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_go.SendMessageUpwards(methodName, value, options); }
 
 		public Collider collider { get { return m_go.collider; } }
-		public Collider2D collider2D { get { return m_go.collider2D; } }
-		public Rigidbody2D rigidbody2D { get { return m_go.rigidbody2D; } }
 		public Renderer renderer { get { return m_go.renderer; } }
 		public Camera camera { get { return m_go.camera; } }
 		public Animation animation { get { return m_go.animation; } }
-		public AudioSource audio { get { return m_go.audio; } }
-		public ParticleSystem particleSystem { get { return m_go.particleSystem; } }
 
 		// Engine hooks for the built-in components; MonoBehaviour turns them into messages.
 		internal virtual bool EnabledFlag { get { return true; } }
@@ -71,7 +53,6 @@ namespace UnityEngine
 			get { return m_enabled; }
 			set { if (m_enabled == value) return; m_enabled = value; Engine.EnabledChanged(this); }
 		}
-		public bool isActiveAndEnabled { get { return m_enableCalled; } }
 		internal override bool EnabledFlag { get { return m_enabled; } }
 	}
 }

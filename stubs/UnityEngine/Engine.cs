@@ -28,10 +28,9 @@ namespace UnityEngine
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		static readonly List<Object> destroyQueue = new List<Object>();
-		static readonly List<KeyValuePair<Object, double>> timedDestroys = new List<KeyValuePair<Object, double>>();
 		internal static readonly List<Component> tickers = new List<Component>();
 		internal static string pendingLevel;
-		internal static double timeD, unscaledTimeD, realTimeD, levelLoadTimeD;
+		internal static double timeD, realTimeD;
 		internal static int frameCount;
 		internal static bool inFrame;
 
@@ -79,10 +78,10 @@ namespace UnityEngine
 				if (!go.m_destroyed && go.m_transform.m_parent == null) DestroyNow(go);
 			foreach (GameObject go in objects.ToArray()) if (!go.m_destroyed) DestroyNow(go);
 			objects.Clear(); updates.Clear(); lateUpdates.Clear(); guis.Clear(); startQueue.Clear();
-			coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); timedDestroys.Clear(); tickers.Clear();
+			coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); tickers.Clear();
 			objectsDirty = behavioursDirty = false;
 			pendingLevel = null;
-			timeD = unscaledTimeD = realTimeD = levelLoadTimeD = 0;
+			timeD = realTimeD = 0;
 			frameCount = 0;
 			inFrame = false;
 			Input.Clear();
@@ -112,7 +111,6 @@ namespace UnityEngine
 			frameCount++;
 			float dt = FrameTime * Time.timeScale;
 			timeD += dt;
-			unscaledTimeD += FrameTime;
 			realTimeD += FrameTime;
 			Time.deltaTime = dt;
 			inFrame = true;
@@ -124,7 +122,7 @@ namespace UnityEngine
 				RunInvokes();
 				RunCoroutines(false);
 				foreach (Component t in tickers.ToArray()) if (!t.m_destroyed) Guard(() => t.EngineTick(dt));
-				Physics2D.Step(dt);
+				Guard(() => Physics2D.Step(dt));
 				RunStarts();
 				RunList(lateUpdates, mb => mb.m_lateUpdate);
 				GUI.BeginPass();
@@ -169,8 +167,6 @@ namespace UnityEngine
 
 		static void RunDestroys()
 		{
-			for (int i = 0; i < timedDestroys.Count; i++)
-				if (timeD + 1e-6 >= timedDestroys[i].Value) { destroyQueue.Add(timedDestroys[i].Key); timedDestroys.RemoveAt(i--); }
 			for (int i = 0; i < destroyQueue.Count; i++) DestroyNow(destroyQueue[i]);
 			destroyQueue.Clear();
 		}
@@ -182,7 +178,6 @@ namespace UnityEngine
 			foreach (GameObject go in LiveObjects().ToArray())
 				if (!go.m_destroyed && go.m_transform.m_parent == null && !go.m_kept) DestroyNow(go);
 			Application.loadedLevelName = level;
-			levelLoadTimeD = timeD;
 			BeginLoad();
 			try { if (SceneBuilder != null) SceneBuilder(level); }
 			catch (Exception e) { Debug.LogException(e); }
@@ -286,17 +281,12 @@ namespace UnityEngine
 			{
 				if (r.m_Type0 != null) yield return r.m_Type0;
 				if (r.m_Type1 != null) yield return r.m_Type1;
-				if (r.m_Type2 != null) yield return r.m_Type2;
 			}
 		}
 
 		// ---- Destroy -------------------------------------------------------------------------
 
-		internal static void QueueDestroy(Object o, float t)
-		{
-			if (t > 0) timedDestroys.Add(new KeyValuePair<Object, double>(o, timeD + t));
-			else if (!destroyQueue.Contains(o)) destroyQueue.Add(o);
-		}
+		internal static void QueueDestroy(Object o) { if (!destroyQueue.Contains(o)) destroyQueue.Add(o); }
 
 		internal static void DestroyNow(Object o)
 		{
@@ -483,7 +473,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { m_owner = mb, m_methodName = name, m_routine = routine };
+			Coroutine co = new Coroutine { m_owner = mb, m_methodName = name };
 			co.m_stack.Push(routine);
 			coroutines.Add(co);
 			Step(co);

@@ -34,7 +34,6 @@ namespace UnityEngine
 		public Transform transform { get { return m_transform; } }
 		public int layer { get { return m_layer; } set { m_layer = value; } }
 		public string tag { get { return m_tag; } set { m_tag = value ?? "Untagged"; } }
-		public bool CompareTag(string t) { return m_tag == t; }
 		public bool activeSelf { get { return m_activeSelf; } }
 		public bool activeInHierarchy
 		{
@@ -45,7 +44,6 @@ namespace UnityEngine
 				return true;
 			}
 		}
-		[Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		/// <summary>Activating runs Awake (first time) and OnEnable down the tree; deactivating runs OnDisable and stops coroutines.</summary>
 		public void SetActive(bool value)
@@ -95,38 +93,19 @@ namespace UnityEngine
 				if (!c.m_destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_components)
-				if (!c.m_destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
-		public T[] GetComponents<T>() { List<T> l = new List<T>(); Collect(typeof(T), false, true, false, l); return l.ToArray(); }
-		public Component[] GetComponents(Type type) { List<Component> l = new List<Component>(); Collect(type, false, true, false, l); return l.ToArray(); }
+
+		public T[] GetComponents<T>() { List<T> l = new List<T>(); Collect(typeof(T), false, true, l); return l.ToArray(); }
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { T[] a = GetComponentsInChildren<T>(includeInactive); return a.Length > 0 ? a[0] : default(T); }
-		public Component GetComponentInChildren(Type type) { Component[] a = GetComponentsInChildren(type, false); return a.Length > 0 ? a[0] : null; }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { List<T> l = new List<T>(); Collect(typeof(T), true, includeInactive, false, l); return l.ToArray(); }
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { List<Component> l = new List<Component>(); Collect(type, true, includeInactive, false, l); return l.ToArray(); }
-		public T GetComponentInParent<T>() { T[] a = GetComponentsInParent<T>(false); return a.Length > 0 ? a[0] : default(T); }
-		public Component GetComponentInParent(Type type) { Component[] a = GetComponentsInParent(type, false); return a.Length > 0 ? a[0] : null; }
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) { List<T> l = new List<T>(); Collect(typeof(T), false, includeInactive, true, l); return l.ToArray(); }
-		public Component[] GetComponentsInParent(Type type, bool includeInactive = false) { List<Component> l = new List<Component>(); Collect(type, false, includeInactive, true, l); return l.ToArray(); }
-
-		void Collect<T>(Type type, bool children, bool includeInactive, bool parents, List<T> into)
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { List<T> l = new List<T>(); Collect(typeof(T), true, includeInactive, l); return l.ToArray(); }
+		void Collect<T>(Type type, bool children, bool includeInactive, List<T> into)
 		{
-			bool skipSelf = (children || parents) && !includeInactive && !activeInHierarchy;
-			if (!skipSelf)
-			{
-				foreach (Component c in m_components)
-					if (!c.m_destroyed && type.IsInstanceOfType(c)) into.Add((T)(object)c);
-				if (children)
-					foreach (Transform ch in m_transform.m_children)
-						ch.m_go.Collect(type, true, includeInactive, false, into);
-			}
-			if (parents && m_transform.m_parent != null) m_transform.m_parent.m_go.Collect(type, false, includeInactive, true, into);
+			if (children && !includeInactive && !activeInHierarchy) return;
+			foreach (Component c in m_components)
+				if (!c.m_destroyed && type.IsInstanceOfType(c)) into.Add((T)(object)c);
+			if (children)
+				foreach (Transform ch in m_transform.m_children) ch.m_go.Collect(type, true, includeInactive, into);
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
@@ -137,26 +116,6 @@ namespace UnityEngine
 		{
 			if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			if (!Broadcast(methodName, parameter) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-		bool Broadcast(string methodName, object parameter)
-		{
-			bool any = Engine.Send(this, methodName, parameter);
-			foreach (Transform ch in m_transform.m_children.ToArray()) any |= ch.m_go.Broadcast(methodName, parameter);
-			return any;
-		}
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			for (Transform t = m_transform; t != null; t = t.m_parent) any |= Engine.Send(t.m_go, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
 		/// <summary>An active object by name, or by path "a/b".</summary>
@@ -176,22 +135,10 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { GameObject[] a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> l = new List<GameObject>();
-			foreach (GameObject go in Engine.LiveObjects()) if (go.m_tag == tag && go.activeInHierarchy) l.Add(go);
-			return l.ToArray();
-		}
 
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
-		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 }

@@ -14,14 +14,12 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	/// <summary>A running coroutine; yield it to wait until it ends.</summary>
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_owner;
 		internal string m_methodName;
-		internal IEnumerator m_routine;
 		internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		internal bool m_done;
 		internal int m_waitFrame;
@@ -31,24 +29,12 @@ namespace UnityEngine
 		internal Coroutine() { }
 	}
 
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
-	}
-
 	public class MonoBehaviour : Behaviour
 	{
 		[NonSerialized] internal Action m_update, m_lateUpdate, m_onGUI;
-		public bool useGUILayout = true;
-
-		public static void print(object message) { Debug.Log(message); }
 
 		/// <summary>Runs the routine at once up to its first yield; it then resumes each frame as its yields ask.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
@@ -56,8 +42,6 @@ namespace UnityEngine
 			return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.m_methodName == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.m_routine == routine); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }

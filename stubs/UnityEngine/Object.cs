@@ -4,19 +4,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
 	public class Object
 	{
 		static int sNextId;
 		[NonSerialized] internal int m_id = ++sNextId;
 		[NonSerialized] internal string m_name = "";
 		[NonSerialized] internal bool m_destroyed;
-		[NonSerialized] HideFlags m_hideFlags;
 
 		public virtual string name { get { return m_name; } set { m_name = value; } }
-		public HideFlags hideFlags { get { return m_hideFlags; } set { m_hideFlags = value; } }
 		public int GetInstanceID() { return m_id; }
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -35,19 +30,15 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return IsAlive(o); }
 
-		internal virtual Object ShallowClone() { Object c = (Object)MemberwiseClone(); c.m_id = ++sNextId; c.m_destroyed = false; return c; }
+		internal Object ShallowClone() { Object c = (Object)MemberwiseClone(); c.m_id = ++sNextId; c.m_destroyed = false; return c; }
 
 		public static Object Instantiate(Object original) { return Serialization.Instantiate(original, null, false, Vector3.zero, Quaternion.identity); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Serialization.Instantiate(original, null, true, position, rotation); }
-		public static Object Instantiate(Object original, Transform parent) { return Serialization.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
-		/// <summary>Destroyed at the end of the frame (or after t seconds).</summary>
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { if ((object)obj != null) Engine.QueueDestroy(obj, t); }
+		/// <summary>Destroyed at the end of the frame.</summary>
+		public static void Destroy(Object obj) { if ((object)obj != null) Engine.QueueDestroy(obj); }
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
-		public static void DestroyObject(Object obj) { Destroy(obj); }
 
 		/// <summary>Components (or GameObjects) of the type on objects active in the hierarchy.</summary>
 		public static Object[] FindObjectsOfType(Type type)
