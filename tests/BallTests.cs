@@ -106,6 +106,9 @@ public class BallTests {
 		Assert.True(start.parent.activeSelf);
 		Assert.False(View.ballRewardView.parent.activeSelf);
 		Assert.False(start.col_ok.enabled);
+		Player.Run("click BallBackBtn");
+		Player.Run("wait 0.1");
+		Assert.Equal("CapsuleToy_Main", Application.loadedLevelName);
 	}
 
 	[Fact]

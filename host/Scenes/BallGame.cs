@@ -26,7 +26,6 @@ public static class BallGame {
 		uvc.unvierseViewClass = new UnvierseViewClass[] { View(UnvierseView.MainView), View(UnvierseView.Gallary) };
 		GameObject bookPanel = Kit.Obj("BookPanel");
 		CollectionViewController cvc = Collection.Book(bookPanel);
-		cvc.b_selectionMode = true;
 		Kit.OnClick(cvc.transform.Find("BookCloseBtn").gameObject, () => bookPanel.SetActive(false));
 
 		Coins.CoinBar();
