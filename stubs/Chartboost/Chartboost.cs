@@ -1,5 +1,6 @@
 // Stand-in for the Chartboost ad SDK: no ad service; a cache makes the ad available, a show displays it for ShowSeconds, events a frame later.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -62,7 +63,6 @@ namespace ChartboostSDK
 
     static Chartboost _sdk;
     readonly HashSet<string> cached = new HashSet<string>();
-    readonly List<KeyValuePair<float, Action>> pending = new List<KeyValuePair<float, Action>>();
 
     static Chartboost sdk
     {
@@ -86,21 +86,17 @@ namespace ChartboostSDK
     }
 
     /// <summary>
-    /// Runs the callbacks that are due; one queued while they run waits for the next frame.
+    /// The action runs on a later frame, after the seconds given.
     /// </summary>
-    void Update()
-    {
-      List<KeyValuePair<float, Action>> due = pending.FindAll(p => p.Key <= Time.realtimeSinceStartup);
-      foreach (KeyValuePair<float, Action> p in due)
-      {
-        pending.Remove(p);
-        p.Value();
-      }
-    }
-
     static void later(float seconds, Action action)
     {
-      sdk.pending.Add(new KeyValuePair<float, Action>(Time.realtimeSinceStartup + Math.Max(seconds, 0), action));
+      sdk.StartCoroutine(after(seconds, action));
+    }
+
+    static IEnumerator after(float seconds, Action action)
+    {
+      yield return new WaitForSeconds(seconds);
+      action();
     }
 
     static void cache(string kind, CBLocation location, Action<CBLocation> onCache, Func<Action<CBLocation, CBImpressionError>> onFail)

@@ -1,5 +1,6 @@
 // Stand-in for the Heyzap ad SDK: no ad service; a fetch makes the ad available, a show displays it for ShowSeconds, states a frame later.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -25,7 +26,6 @@ namespace Heyzap
 
     static HeyzapAds _sdk;
     readonly HashSet<string> available = new HashSet<string>();
-    readonly List<KeyValuePair<float, Action>> pending = new List<KeyValuePair<float, Action>>();
 
     static HeyzapAds sdk
     {
@@ -58,21 +58,17 @@ namespace Heyzap
     }
 
     /// <summary>
-    /// Runs the states that are due; one queued while they run waits for the next frame.
+    /// The action runs on a later frame, after the seconds given.
     /// </summary>
-    void Update()
-    {
-      List<KeyValuePair<float, Action>> due = pending.FindAll(p => p.Key <= Time.realtimeSinceStartup);
-      foreach (KeyValuePair<float, Action> p in due)
-      {
-        pending.Remove(p);
-        p.Value();
-      }
-    }
-
     static void later(float seconds, Action action)
     {
-      sdk.pending.Add(new KeyValuePair<float, Action>(Time.realtimeSinceStartup + Math.Max(seconds, 0), action));
+      sdk.StartCoroutine(after(seconds, action));
+    }
+
+    static IEnumerator after(float seconds, Action action)
+    {
+      yield return new WaitForSeconds(seconds);
+      action();
     }
 
     internal static void fetch(string kind, string tag, Action<string, string> listener)
