@@ -63,11 +63,8 @@ public class BallGameViewController : MonoBehaviour {
 		go_book.SetActive(false);
 	}
 
-	/// <summary>
-	/// OK works only while the start view allows it (a character and enough coins).
-	/// </summary>
 	public void ClickedOk() {
-		if(ballGameController.state != BallGameController.State.Begin || !ballStartView.col_ok.enabled) {
+		if(ballGameController.state != BallGameController.State.Begin) {
 			return;
 		}
 
@@ -148,17 +145,6 @@ public class BallGameViewController : MonoBehaviour {
 
 		s.AppendCallback(_ResetRound);
 		s.Append(ballStartView.DOOpen());
-	}
-
-	public void ClickedBack() {
-		if(ballGameController.state != BallGameController.State.Begin) {
-			AudioSet.PlayOneShot("error");
-			return;
-		}
-
-		AudioSet.PlayOneShot("click");
-
-		SceneLoader.LoadScene(SwitchProjectController.GetInstance().getProjectTitle(PlatformSettings.currentPlatform.bundleID, "main"));
 	}
 
 	/// <summary>

@@ -48,7 +48,6 @@ public class CoinBarViewController : MonoBehaviour {
     {
         updateCoinLabel();
         uiLabel_max.enabled = GameController.GetInstance().isLimitedCoin();
-        uiSlider_Progress.value = 1;
     }
 
     void OnEnable()

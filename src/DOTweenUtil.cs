@@ -11,10 +11,9 @@ namespace Elixis
     public static class DOTweenUtil
     {
         /// <summary>
-        /// Starts every tween from its beginning, showing its object first as an NGUI play does.
-        /// The returned sequence lasts as long as the tweens.
+        /// Starts every tween from its beginning, showing its object first.
         /// </summary>
-        public static Sequence DOPlayAllTweens(List<UITweener> _twns)
+        public static void DOPlayAllTweens(List<UITweener> _twns)
         {
             for(int i = 0 ; i < _twns.Count ; ++i)
             {
@@ -22,16 +21,12 @@ namespace Elixis
                 _twns[i].ResetToBeginning() ;
                 _twns[i].PlayForward() ;
             }
-
-            Sequence _sequence = DOTween.Sequence() ;
-            _sequence.AppendInterval(GetTweensDuration(_twns)) ;
-
-            return _sequence ;
         }
 
         /// <summary>
-        /// The time until the last of the tweens ends: the longest delay plus duration, and the
-        /// frame a tween played now waits before it first moves.
+        /// The time until the last of the tweens ends: the longest delay plus duration, and one
+        /// frame, as a tween played from a sequence's callback first moves on the next frame while
+        /// the sequence counts the frame of the callback.
         /// </summary>
         public static float GetTweensDuration(List<UITweener> _twns)
         {
@@ -47,7 +42,7 @@ namespace Elixis
 
         /// <summary>
         /// When the sequence plays, the tweens of _source and its children are copied onto _target
-        /// and played; the copies are removed, at their end state, when they are done.
+        /// and played; the copies are removed when they are done.
         /// </summary>
         public static Sequence DOCopyAndPlayAllTweens(GameObject _source, GameObject _target)
         {
@@ -65,7 +60,6 @@ namespace Elixis
             {
                 for(int i = 0 ; i < _copiedTwns.Count ; ++i)
                 {
-                    if(_copiedTwns[i].style == UITweener.Style.Once) _copiedTwns[i].Sample(1f, true) ;
                     Object.Destroy(_copiedTwns[i]) ;
                 }
                 _copiedTwns.Clear() ;

@@ -92,6 +92,8 @@ public class GameController : MonoBehaviour
 
     void onCurrencyOwnedChanged(CurrencyType type, float amount)
     {
+        // The due time is saved with the balance, so time spent at the limit gives no coin after a restart.
+        GameData.GetInstance().save();
         if (type == CurrencyType.Basic && OnCoinGened != null)
         {
             OnCoinGened();
@@ -180,7 +182,6 @@ public class GameController : MonoBehaviour
         int count = (int)(-_nextGenSec / regenerateCoinSec) + 1;
         _nextGenSec += count * regenerateCoinSec;
         currentPlayerData.nextGetCoinTime = DateTime.Now.AddSeconds(_nextGenSec);
-        GameData.GetInstance().save();
         addCoin(count, true, true);
     }
 
@@ -218,7 +219,7 @@ public class GameController : MonoBehaviour
     #region Fever
     public bool haveAds()
     {
-        return AdMediationController.GetInstance() != null && AdMediationController.GetInstance().canLoadAndShowFullScreenAd();
+        return AdMediationController.GetInstance().canLoadAndShowFullScreenAd();
     }
 
     public void showIncentivizedAds()

@@ -10,17 +10,12 @@ public class PlatformSettings {
 	public PlatformInfo platformInfo;
 
 	private static PlatformSettings _Instance;
-	private static RuntimePlatform _LoadedPlatform;
 
-	/// <summary>
-	/// Loads the settings again when the platform has changed since the last load.
-	/// </summary>
 	public static PlatformSettings GetInstance() {
-		if(_Instance == null || _LoadedPlatform != Application.platform) {
-			_LoadedPlatform = Application.platform;
-			TextAsset settingFile = Resources.Load("PlatformSettings/" + _LoadedPlatform) as TextAsset;
+		if(_Instance == null) {
+			TextAsset settingFile = Resources.Load("PlatformSettings/" + Application.platform) as TextAsset;
 			if(settingFile == null) {
-				Debug.LogError("! PS ! No platform settings for: " + _LoadedPlatform);
+				Debug.LogError("! PS ! No platform settings for: " + Application.platform);
 				return null;
 			}
 			_Instance = XMLSerializer.Deserialize2<PlatformSettings>(settingFile.text);
@@ -28,7 +23,7 @@ public class PlatformSettings {
 			string debug = Environment.GetEnvironmentVariable("GAME_DEBUG");
 			if(!string.IsNullOrEmpty(debug))
 				_Instance.isDebug = debug == "1";
-			Debug.Log("- PS - Platform settings loaded: " + _LoadedPlatform + (_Instance.isDebug ? " (debug)" : ""));
+			Debug.Log("- PS - Platform settings loaded: " + Application.platform + (_Instance.isDebug ? " (debug)" : ""));
 		}
 		return _Instance;
 	}

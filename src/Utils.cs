@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using DG.Tweening;
 
 /// <summary>
 /// Transform and NGUI tween helpers.
@@ -28,13 +29,27 @@ public static class Utils {
 	/// Resets every tween the UIPlayTween would play (same target, children and group).
 	/// </summary>
 	public static void ResetPlayTween(UIPlayTween _tp) {
-		List<UITweener> twns = GetPlayTweenTweens(_tp);
+		List<UITweener> twns = _GetPlayTweenTweens(_tp);
 		for(int i = 0; i < twns.Count; i++) {
 			ResetTween(twns[i]);
 		}
 	}
 
-	public static List<UITweener> GetPlayTweenTweens(UIPlayTween _tp) {
+	/// <summary>
+	/// Plays the UIPlayTween when the sequence starts; the sequence ends when its tweens end.
+	/// </summary>
+	public static Sequence DOPlayTween(this UIPlayTween _tp, bool _b_forward) {
+		Sequence s = DOTween.Sequence();
+
+		s.AppendCallback(() => {
+			_tp.Play(_b_forward);
+		});
+		s.AppendInterval(Elixis.DOTweenUtil.GetTweensDuration(_GetPlayTweenTweens(_tp)));
+
+		return s;
+	}
+
+	private static List<UITweener> _GetPlayTweenTweens(UIPlayTween _tp) {
 		GameObject go = (_tp.tweenTarget == null) ? _tp.gameObject : _tp.tweenTarget;
 		UITweener[] twns = _tp.includeChildren ? go.GetComponentsInChildren<UITweener>(true) : go.GetComponents<UITweener>();
 

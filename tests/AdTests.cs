@@ -105,7 +105,7 @@ public class AdTests : IDisposable {
 		UseNetworks(1, 1);
 		amc.autoShowInterstitialInterval = 20;
 		amc.startAutoShowInterstitialRegularly();
-		Player.Run("wait 1");
+		Assert.Contains("Switch adnetwork to", Player.Run("wait 1"));
 		Assert.Equal(new[] { "LoadAndShowRoutineStarted", "FailedLoading" }, Of("Interstitial"));
 		Player.Run("wait 18");
 		Assert.Equal(2, Of("Interstitial").Count);

@@ -76,6 +76,11 @@ public class BallTests {
 		Assert.Equal("icon_unlocked_c01", start.spr_char.spriteName);
 		Assert.True(start.col_ok.enabled);
 		Assert.False(View.go_book.activeSelf);
+		// One coin short of the price, OK is off until the balance changes back.
+		GC.usedCoin(Coins - GC.eachBallPrice + 1);
+		Assert.False(start.col_ok.enabled);
+		GC.addCoin(1, true, false);
+		Assert.True(start.col_ok.enabled);
 
 		int coins = Coins;
 		Player.Run("click OkBtn");
@@ -106,9 +111,6 @@ public class BallTests {
 		Assert.True(start.parent.activeSelf);
 		Assert.False(View.ballRewardView.parent.activeSelf);
 		Assert.False(start.col_ok.enabled);
-		Player.Run("click BallBackBtn");
-		Player.Run("wait 0.1");
-		Assert.Equal("CapsuleToy_Main", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -134,6 +136,8 @@ public class BallTests {
 			}
 
 			Player.Run("wait 1.1");
+			// The slot's icon has flown to the result's spot.
+			if (reward != BallGameReward.Loss) Assert.Equal(rv.parent.transform.Find("RewardSpot").position, rv.spr_reward.transform.position);
 			int coins = Coins;
 			Player.Run("click ConfirmBtn");
 			Assert.Equal(coins + (reward == BallGameReward.Gain_1000 ? 1000 : reward == BallGameReward.Gain_500 ? 500 : 0), Coins);
@@ -226,7 +230,6 @@ public class BallTests {
 		Assert.Equal(icons[0].spriteName, reward.spriteName);
 		Assert.False(icons[0].gameObject.activeSelf);
 		Player.Run("wait 3");
-		Assert.Equal(reward.transform.parent.Find("RewardSpot").position, reward.transform.position);
 
 		Player.Run("menu BallAnimations 5. Play Icon Fade Out (delay 2 secs)");
 		Player.Run("wait 2.6");

@@ -81,10 +81,10 @@ public class BootTests : IDisposable {
 		Player.Run("wait 0.5");
 		Assert.Equal(5, LocalVersion());
 
-		AppConfigRows(("", false, 6), ("2.0.0", false, 9));
+		AppConfigRows(("", false, 4), ("2.0.0", false, 9));
 		RemoteServiceController.GetRemoteAppConfig();
 		Player.Run("wait 0.5");
-		Assert.Equal(6, LocalVersion());
+		Assert.Equal(5, LocalVersion());
 		Assert.Equal(new[] { "configDone", "configDone", "configDone" }, got);
 	}
 
@@ -125,6 +125,7 @@ public class BootTests : IDisposable {
 
 		ParseController.CreateParseObject("Score", new Dictionary<string, object> { { "name", "a" }, { "points", 3 } },
 			(ok, p) => { answers.Add("create " + ok); created = p; });
+		ParseController.CreateParseObject("Score", new Dictionary<string, object> { { "name", "b" }, { "points", 5 } }, (ok, p) => { });
 		Player.Run("wait 0.1");
 		Assert.False(string.IsNullOrEmpty(created.Get<string>("objectId")));
 

@@ -67,7 +67,12 @@ public class CoinMachineTests {
 		// Waiting does not start the countdown; the first GenCoin tap does.
 		Player.Run("wait 1");
 		Assert.Equal(30f, GC.getTotalSeconds());
+		int coin = GC.currentPlayerData.coin;
+		double due = (GC.currentPlayerData.nextGetCoinTime - System.DateTime.Now).TotalSeconds;
 		Player.Run("click GenCoinBtn");
+		// In fever a tap takes the fever's seconds off the wait, not the normal one.
+		double dueAfter = (GC.currentPlayerData.nextGetCoinTime - System.DateTime.Now).TotalSeconds;
+		Assert.Equal(due - GC.feverDecreaseGenSec + GC.regenerateCoinSec * (GC.currentPlayerData.coin - coin), dueAfter, 0.5);
 		Player.Run("wait 0.5");
 		Assert.False(cd.go_clickToStart.activeSelf);
 		Assert.True(cd.ps_eff.isPlaying);

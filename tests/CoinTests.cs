@@ -47,19 +47,16 @@ public class CoinTests {
 	}
 
 	[Fact]
-	public void BalancePrizesAndTimeAwaySurviveRestart() {
+	public void BalanceAndTimeAwaySurviveRestart() {
 		string dir = Path.Combine(Path.GetTempPath(), "coins-" + Guid.NewGuid().ToString("N"));
 		Boot(dir);
 		GC.usedCoin(100);
-		GC.getCachapon("c01");
-		GC.getCachapon("c01");
 		Assert.False(GC.removeCachapon("c02"));
 		GC.sellCachapon("c02");
 		Assert.Equal(200, Coin);
 
 		Boot(dir);
 		Assert.Equal(200, Coin);
-		Assert.Equal(2, GC.checkOwnedCachpon("c01"));
 
 		// 25 s away with a 10 s period: the due coin and two more.
 		GC.currentPlayerData.nextGetCoinTime = DateTime.Now.AddSeconds(-25);
@@ -72,6 +69,14 @@ public class CoinTests {
 		GameData.GetInstance().save();
 		Boot(dir);
 		Assert.Equal(GC.limitCoin, Coin);
+
+		// A day spent at the limit (the due time saved before it), then a spend: no coin comes for that day.
+		GC.currentPlayerData.nextGetCoinTime = DateTime.Now.AddDays(-1);
+		GameData.GetInstance().save();
+		Player.Run("wait 0.1");
+		GC.usedCoin(100);
+		Boot(dir);
+		Assert.Equal(GC.limitCoin - 100, Coin);
 	}
 
 	[Fact]

@@ -1,6 +1,6 @@
 // Scene parts for the ball mini-game: the ball game scene (the round's controllers, the launcher and the seven holes in
 // world units, the start, tutorial and reward views, the animations' templates, the book in selection mode, the coin
-// bar), and the main view's BallGameBtn that loads it.
+// bar, a back button to the main scene), and the main view's BallGameBtn that loads it.
 using System.Collections.Generic;
 using UnityEngine;
 using Elixis;
@@ -13,8 +13,11 @@ public static class BallGame {
 	[Scene("CapsuleToy_Main")]
 	static void Main() {
 		GameObject buttonGroup = GameObject.Find("ButtonGroupPanel/Root");
-		Kit.OnClick(Sprite("BallGameBtn", buttonGroup, "btn_ballGame").gameObject, () =>
-			SceneLoader.LoadScene(SwitchProjectController.GetInstance().getProjectTitle(PlatformSettings.GetCurrentPlatformInfo().bundleID, "ballGame")));
+		Kit.OnClick(Sprite("BallGameBtn", buttonGroup, "btn_ballGame").gameObject, () => Load("ballGame"));
+	}
+
+	static void Load(string key) {
+		SceneLoader.LoadScene(SwitchProjectController.GetInstance().getProjectTitle(PlatformSettings.GetCurrentPlatformInfo().bundleID, key));
 	}
 
 	/// <summary>
@@ -29,6 +32,7 @@ public static class BallGame {
 		Kit.OnClick(cvc.transform.Find("BookCloseBtn").gameObject, () => bookPanel.SetActive(false));
 
 		Coins.CoinBar();
+		Kit.OnClick(Sprite("BallGameBackBtn", null, "btn_back").gameObject, () => Load("main"));
 		Kit.Add<BallInfoController>("BallInfo");
 
 		BallGameViewController vc = Kit.Add<BallGameViewController>("BallGameView");
@@ -149,7 +153,7 @@ public static class BallGame {
 	}
 
 	/// <summary>
-	/// StartPanel: the bet character (BetChar, clicked to choose), the price, OkBtn and BallBackBtn.
+	/// StartPanel: the bet character (BetChar, clicked to choose), the price and OkBtn.
 	/// </summary>
 	static BallStartView StartView(BallGameViewController vc) {
 		BallStartView view = Kit.Add<BallStartView>("BallStartView");
@@ -167,7 +171,6 @@ public static class BallGame {
 		UISprite ok = Sprite("OkBtn", view.parent, "btn_ok");
 		view.col_ok = ok.gameObject.AddComponent<BoxCollider>();
 		view.btn_ok = Kit.OnClick(ok.gameObject, vc.ClickedOk);
-		Kit.OnClick(Sprite("BallBackBtn", view.parent, "btn_back").gameObject, vc.ClickedBack);
 		return view;
 	}
 

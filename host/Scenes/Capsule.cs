@@ -55,6 +55,9 @@ public static class Capsule {
 		cc.animationCurve_cacheBtn = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
 		cc.go_normalCachaBtn = Sprite("NormalCachaBtn", machine.gameObject, "cacha_btn_normal").gameObject;
 		cc.go_specialCachaBtn = Sprite("SpecialCachaBtn", machine.gameObject, "cacha_btn_special").gameObject;
+		// Shown by the inserted coin's type only, as after a release.
+		cc.go_normalCachaBtn.SetActive(false);
+		cc.go_specialCachaBtn.SetActive(false);
 
 		cc.uis_cahcaBall = Kit.Add<UISprite>("Ball", go);
 		Btn(cc.uis_cahcaBall.gameObject, cc, CachaponBtnType.GetCacha);

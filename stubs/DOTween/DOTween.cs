@@ -22,15 +22,15 @@ namespace DG.Tweening
 
         /// <summary>
         /// One frame: every playing tween made before this frame moves on by deltaTime; one
-        /// that completes is killed.
+        /// that completes is dropped.
         /// </summary>
         internal static void Update(float deltaTime)
         {
             foreach (Tween t in tweens.ToArray())
             {
-                if (!t.isActive || !t.isPlaying || t.isNested || t.createdFrame == Time.frameCount) continue;
+                if (t.isNested || t.createdFrame == Time.frameCount) continue;
                 t.GoTo(t.position + deltaTime);
-                if (t.isComplete) t.Kill();
+                if (t.isComplete) tweens.Remove(t);
             }
         }
     }

@@ -51,27 +51,9 @@ namespace DG.Tweening
             return this;
         }
 
-        /// <summary>
-        /// Puts the tween at the start, moving everything else later by its duration.
-        /// </summary>
-        public Sequence Prepend(Tween t)
-        {
-            if (!Adopt(t)) return this;
-            Shift(t.Duration());
-            items.Insert(0, new Item { at = 0f, tween = t });
-            lastInsert = 0f;
-            return this;
-        }
-
         public Sequence AppendInterval(float interval)
         {
             length += interval;
-            return this;
-        }
-
-        public Sequence PrependInterval(float interval)
-        {
-            Shift(interval);
             return this;
         }
 
@@ -101,21 +83,14 @@ namespace DG.Tweening
         /// </summary>
         private bool Adopt(Tween t)
         {
-            if (t == null || !t.isActive || t.isNested)
+            if (t == null || t.isNested)
             {
-                Debug.LogWarning("DOTween: a null, killed or already nested tween can't be added to a Sequence");
+                Debug.LogWarning("DOTween: a null or already nested tween can't be added to a Sequence");
                 return false;
             }
             t.isNested = true;
             DOTween.tweens.Remove(t);
             return true;
-        }
-
-        private void Shift(float time)
-        {
-            foreach (Item item in items) item.at += time;
-            length += time;
-            lastInsert += time;
         }
 
         /// <summary>

@@ -15,8 +15,6 @@ public class EventDelegate
 
     public bool oneShot = false;
 
-    public EventDelegate() { }
-
     public EventDelegate(Callback call)
     {
         mCallback = call;
@@ -78,16 +76,9 @@ public class EventDelegate
         }
     }
 
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+    public static void Add(List<EventDelegate> list, Callback callback)
     {
-        return Add(list, callback, false);
-    }
-
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
-    {
-        EventDelegate del = new EventDelegate(callback);
-        Add(list, del, oneShot);
-        return del;
+        Add(list, new EventDelegate(callback), false);
     }
 
     public static void Add(List<EventDelegate> list, EventDelegate ev)
@@ -104,35 +95,5 @@ public class EventDelegate
             if (del != null && del.Matches(ev)) return;
         ev.oneShot = oneShot;
         list.Add(ev);
-    }
-
-    public static void Set(List<EventDelegate> list, Callback callback)
-    {
-        list.Clear();
-        Add(list, callback);
-    }
-
-    public static void Set(List<EventDelegate> list, EventDelegate del)
-    {
-        list.Clear();
-        list.Add(del);
-    }
-
-    public static bool Remove(List<EventDelegate> list, Callback callback)
-    {
-        return Remove(list, new EventDelegate(callback));
-    }
-
-    public static bool Remove(List<EventDelegate> list, EventDelegate ev)
-    {
-        for (int i = 0; i < list.Count; ++i)
-        {
-            if (list[i] != null && list[i].Matches(ev))
-            {
-                list.RemoveAt(i);
-                return true;
-            }
-        }
-        return false;
     }
 }

@@ -9,33 +9,15 @@ public class TweenAlpha : UITweener
     private UIWidget mWidget;
     private UIPanel mPanel;
 
-    public float value
-    {
-        get
-        {
-            Find();
-            if (mWidget != null) return mWidget.alpha;
-            return mPanel != null ? mPanel.alpha : 1f;
-        }
-        set
-        {
-            Find();
-            if (mWidget != null) mWidget.alpha = value;
-            else if (mPanel != null) mPanel.alpha = value;
-        }
-    }
-
-    private void Find()
+    protected override void OnUpdate(float factor, bool isFinished)
     {
         if (mWidget == null && mPanel == null)
         {
             mWidget = GetComponent<UIWidget>();
             mPanel = GetComponent<UIPanel>();
         }
-    }
-
-    protected override void OnUpdate(float factor, bool isFinished)
-    {
-        value = from * (1f - factor) + to * factor;
+        float value = from * (1f - factor) + to * factor;
+        if (mWidget != null) mWidget.alpha = value;
+        else if (mPanel != null) mPanel.alpha = value;
     }
 }

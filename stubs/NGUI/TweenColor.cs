@@ -8,19 +8,9 @@ public class TweenColor : UITweener
 
     private UIWidget mWidget;
 
-    public Color value
-    {
-        get { Find(); return mWidget != null ? mWidget.color : Color.white; }
-        set { Find(); if (mWidget != null) mWidget.color = value; }
-    }
-
-    private void Find()
-    {
-        if (mWidget == null) mWidget = GetComponent<UIWidget>();
-    }
-
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        value = Color.Lerp(from, to, factor);
+        if (mWidget == null) mWidget = GetComponent<UIWidget>();
+        if (mWidget != null) mWidget.color = Color.Lerp(from, to, factor);
     }
 }

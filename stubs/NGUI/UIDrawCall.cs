@@ -6,6 +6,5 @@ public class UIDrawCall
         None,
         TextureMask,
         SoftClip,
-        ConstrainButDontClip,
     }
 }

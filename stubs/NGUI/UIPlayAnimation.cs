@@ -5,7 +5,6 @@ using UnityEngine;
 public class UIPlayAnimation : MonoBehaviour
 {
     public Animation target;
-    public string clipName;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     private bool mPlaying;
@@ -21,12 +20,12 @@ public class UIPlayAnimation : MonoBehaviour
     }
 
     /// <summary>
-    /// Plays clipName, or the Animation's own clip when no name is given.
+    /// Plays the Animation's clip.
     /// </summary>
     public void Play()
     {
         if (target == null) return;
-        mPlaying = string.IsNullOrEmpty(clipName) ? target.Play() : target.Play(clipName);
+        mPlaying = target.Play();
     }
 
     void Update()

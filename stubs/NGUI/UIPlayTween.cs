@@ -1,15 +1,12 @@
 // Stand-in for NGUI's UIPlayTween: plays the tweens of one group on a target (on click or by call).
 using System.Collections.Generic;
 using UnityEngine;
-using AnimationOrTween;
 
 public class UIPlayTween : MonoBehaviour
 {
     public GameObject tweenTarget;
     public int tweenGroup = 0;
     public bool includeChildren = false;
-    public Direction playDirection = Direction.Forward;
-    public bool resetOnPlay = false;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     private int mActive = 0;
@@ -20,15 +17,14 @@ public class UIPlayTween : MonoBehaviour
     }
 
     /// <summary>
-    /// Plays the target's tweens of tweenGroup in playDirection (the other way when forward is
-    /// false); an inactive target plays nothing. onFinished runs when the last of them ends.
+    /// Plays the target's tweens of tweenGroup forward or in reverse; an inactive target plays
+    /// nothing. onFinished runs when the last of them ends.
     /// </summary>
     public void Play(bool forward)
     {
         GameObject go = tweenTarget != null ? tweenTarget : gameObject;
         if (!go.activeInHierarchy) return;
 
-        Direction dir = forward ? playDirection : (Direction)(-(int)playDirection);
         UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
 
         mActive = 0;
@@ -36,13 +32,7 @@ public class UIPlayTween : MonoBehaviour
         {
             if (tw.tweenGroup != tweenGroup) continue;
             ++mActive;
-            // Reset after the direction is set, so the tween starts from that direction's start.
-            if (resetOnPlay)
-            {
-                tw.Play(dir == Direction.Forward);
-                tw.ResetToBeginning();
-            }
-            tw.Play(dir == Direction.Forward);
+            tw.Play(forward);
             EventDelegate.Add(tw.onFinished, new EventDelegate(this, "OnTweenFinished"), true);
         }
     }

@@ -13,7 +13,6 @@ public class UISlider : MonoBehaviour
 
     public float sliderValue
     {
-        get { return value; }
         set { this.value = value; }
     }
 }

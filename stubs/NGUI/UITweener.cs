@@ -1,17 +1,13 @@
 // Stand-in for NGUI's UITweener: the base of the tweens, moving a factor 0..1 over duration frame by frame.
 using System.Collections.Generic;
 using UnityEngine;
-using AnimationOrTween;
 
 public abstract class UITweener : MonoBehaviour
 {
     public enum Method
     {
         Linear,
-        EaseIn,
-        EaseOut,
         EaseInOut,
-        BounceIn,
         BounceOut,
     }
 
@@ -25,14 +21,11 @@ public abstract class UITweener : MonoBehaviour
     public Method method = Method.Linear;
     public Style style = Style.Once;
     public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
-    public bool ignoreTimeScale = true;
     public float delay = 0f;
     public float duration = 1f;
     public int tweenGroup = 0;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-    private bool mStarted = false;
-    private float mDelayLeft = 0f;
     private float mFactor = 0f;
     private bool mForward = true;
 
@@ -51,37 +44,15 @@ public abstract class UITweener : MonoBehaviour
     public float tweenFactor
     {
         get { return mFactor; }
-        set { mFactor = Mathf.Clamp01(value); }
-    }
-
-    public Direction direction
-    {
-        get { return mForward ? Direction.Forward : Direction.Reverse; }
     }
 
     /// <summary>
-    /// Runs while enabled: waits out the delay once, then moves the factor. A Once tween that
-    /// reaches its end samples it, runs onFinished and turns itself off unless a callback
-    /// started it again.
+    /// Runs while enabled, moving the factor. A Once tween that reaches its end samples it, runs
+    /// onFinished and turns itself off unless a callback started it again.
     /// </summary>
     protected virtual void Update()
     {
-        float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-
-        if (!mStarted)
-        {
-            mStarted = true;
-            mDelayLeft = delay;
-        }
-        if (mDelayLeft > 0f)
-        {
-            mDelayLeft -= delta;
-            if (mDelayLeft > 0f) return;
-            delta = -mDelayLeft;
-            mDelayLeft = 0f;
-        }
-
-        mFactor += amountPerDelta * delta;
+        mFactor += amountPerDelta * Time.deltaTime;
 
         if (style == Style.Loop)
         {
@@ -119,25 +90,13 @@ public abstract class UITweener : MonoBehaviour
     /// <summary>
     /// Applies the eased factor (through method, then animationCurve) to the target.
     /// </summary>
-    public void Sample(float factor, bool isFinished)
+    private void Sample(float factor, bool isFinished)
     {
         float val = Mathf.Clamp01(factor);
 
-        if (method == Method.EaseIn)
-        {
-            val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
-        }
-        else if (method == Method.EaseOut)
-        {
-            val = Mathf.Sin(0.5f * Mathf.PI * val);
-        }
-        else if (method == Method.EaseInOut)
+        if (method == Method.EaseInOut)
         {
             val = val - Mathf.Sin(val * 2f * Mathf.PI) / (2f * Mathf.PI);
-        }
-        else if (method == Method.BounceIn)
-        {
-            val = 1f - Bounce(1f - val);
         }
         else if (method == Method.BounceOut)
         {
@@ -173,18 +132,11 @@ public abstract class UITweener : MonoBehaviour
         Play(true);
     }
 
-    public void PlayReverse()
-    {
-        Play(false);
-    }
-
     /// <summary>
-    /// Goes back to the start of the current direction (0 forward, 1 in reverse); the delay
-    /// applies again.
+    /// Goes back to the start of the current direction (0 forward, 1 in reverse).
     /// </summary>
     public void ResetToBeginning()
     {
-        mStarted = false;
         mFactor = mForward ? 0f : 1f;
         Sample(mFactor, false);
     }
@@ -192,16 +144,6 @@ public abstract class UITweener : MonoBehaviour
     public void AddOnFinished(EventDelegate.Callback del)
     {
         EventDelegate.Add(onFinished, del);
-    }
-
-    public void AddOnFinished(EventDelegate del)
-    {
-        EventDelegate.Add(onFinished, del);
-    }
-
-    public void SetOnFinished(EventDelegate.Callback del)
-    {
-        EventDelegate.Set(onFinished, del);
     }
 
     protected abstract void OnUpdate(float factor, bool isFinished);

@@ -5,9 +5,9 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
-	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+	public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
 
 	public static class Application
 	{
@@ -20,7 +20,6 @@ namespace UnityEngine
 		/// <summary>GAME_SAVE_DIR, default "./save".</summary>
 		public static string persistentDataPath { get; set; }
 		public static bool isPlaying { get; set; }
-		public static bool isEditor { get { return false; } }
 		public static int targetFrameRate { get; set; }
 		public static string loadedLevelName { get; internal set; }
 
@@ -62,7 +61,7 @@ namespace UnityEngine
 	/// <summary>Prints to stdout: Log as is, LogWarning with "Warning: ", LogError and LogException with "Error: ".</summary>
 	public static class Debug
 	{
-		public static bool isDebugBuild { get; set; } = true;
+		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Console.Out.WriteLine(Text(message)); }
 		public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + Text(message)); }
 		public static void LogError(object message) { Console.Out.WriteLine("Error: " + Text(message)); }

@@ -8,7 +8,6 @@ namespace UnityEngine
 		static readonly List<Camera> enabledCameras = new List<Camera>();
 
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
 
 		/// <summary>The first enabled camera tagged "MainCamera".</summary>

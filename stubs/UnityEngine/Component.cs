@@ -17,22 +17,9 @@ namespace UnityEngine
 		public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
 
 		public T GetComponent<T>() { return m_go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_go.GetComponent(type); }
-		public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_go.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return m_go.GetComponentInChildren<T>(includeInactive); }
-		public T[] GetComponentsInChildren<T>() { return m_go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_go.GetComponentsInChildren<T>(includeInactive); }
-
-		public void SendMessage(string methodName) { m_go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { m_go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { m_go.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_go.SendMessage(methodName, value, options); }
 
 		public Collider collider { get { return m_go.collider; } }
-		public Renderer renderer { get { return m_go.renderer; } }
-		public Camera camera { get { return m_go.camera; } }
-		public Animation animation { get { return m_go.animation; } }
 
 		// Engine hooks for the built-in components; MonoBehaviour turns them into messages.
 		internal virtual bool EnabledFlag { get { return true; } }

@@ -30,13 +30,12 @@ namespace UnityEngine
 		static readonly List<Object> destroyQueue = new List<Object>();
 		internal static readonly List<Component> tickers = new List<Component>();
 		internal static string pendingLevel;
-		internal static double timeD, realTimeD;
+		internal static double timeD;
 		internal static int frameCount;
-		internal static bool inFrame;
 
 		class InvokeEntry
 		{
-			public MonoBehaviour owner; public string name; public double at; public float repeat; public int frame; public bool done;
+			public MonoBehaviour owner; public string name; public double at; public int frame; public bool done;
 		}
 
 		static Engine() { ResetSettings(); }
@@ -81,9 +80,8 @@ namespace UnityEngine
 			coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); tickers.Clear();
 			objectsDirty = behavioursDirty = false;
 			pendingLevel = null;
-			timeD = realTimeD = 0;
+			timeD = 0;
 			frameCount = 0;
-			inFrame = false;
 			Input.Clear();
 			GUI.Clear();
 			Resources.ClearCache();
@@ -97,10 +95,7 @@ namespace UnityEngine
 		{
 			Application.ResetToDefault();
 			Screen.ResetToDefault();
-			Time.timeScale = 1f;
-			Debug.isDebugBuild = true;
 			Random.ResetToDefault();
-			Physics2D.ResetToDefault();
 		}
 
 		// ---- The frame -----------------------------------------------------------------------
@@ -109,18 +104,15 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			frameCount++;
-			float dt = FrameTime * Time.timeScale;
+			float dt = FrameTime;
 			timeD += dt;
-			realTimeD += FrameTime;
-			Time.deltaTime = dt;
-			inFrame = true;
 			Input.BeginFrame();
 			try
 			{
 				RunStarts();
 				RunList(updates, mb => mb.m_update);
 				RunInvokes();
-				RunCoroutines(false);
+				RunCoroutines();
 				foreach (Component t in tickers.ToArray()) if (!t.m_destroyed) Guard(() => t.EngineTick(dt));
 				Guard(() => Physics2D.Step(dt));
 				RunStarts();
@@ -128,16 +120,11 @@ namespace UnityEngine
 				GUI.BeginPass();
 				RunList(guis, mb => mb.m_onGUI);
 				GUI.EndPass();
-				RunCoroutines(true);
 				RunDestroys();
 				if (pendingLevel != null) LoadPendingLevel();
 				Compact();
 			}
-			finally
-			{
-				Input.EndFrame();
-				inFrame = false;
-			}
+			finally { Input.EndFrame(); }
 		}
 
 		static void RunStarts()
@@ -278,10 +265,7 @@ namespace UnityEngine
 		internal static IEnumerable<Type> RequiredComponents(Type t)
 		{
 			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				if (r.m_Type0 != null) yield return r.m_Type0;
-				if (r.m_Type1 != null) yield return r.m_Type1;
-			}
+				yield return r.m_Type0;
 		}
 
 		// ---- Destroy -------------------------------------------------------------------------
@@ -427,11 +411,10 @@ namespace UnityEngine
 			return zero;
 		}
 
-		/// <summary>SendMessage to one object: every MonoBehaviour with the method (enabled or not). False if none had it.</summary>
-		internal static bool Send(GameObject go, string name, object value)
+		/// <summary>SendMessage to one object: every MonoBehaviour with the method (enabled or not).</summary>
+		internal static void Send(GameObject go, string name, object value)
 		{
-			if (go == null || go.m_destroyed || !go.activeInHierarchy) return false;
-			bool any = false;
+			if (go == null || go.m_destroyed || !go.activeInHierarchy) return;
 			foreach (Component c in go.m_components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
@@ -439,11 +422,9 @@ namespace UnityEngine
 				object[] args;
 				MethodInfo m = Pick(mb.GetType(), name, value, out args);
 				if (m == null) continue;
-				any = true;
 				object r = Invoke(mb, m, args);
 				if (r is IEnumerator) StartCoroutine(mb, (IEnumerator)r, null);
 			}
-			return any;
 		}
 
 		// ---- Coroutines ----------------------------------------------------------------------
@@ -473,55 +454,33 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { m_owner = mb, m_methodName = name };
-			co.m_stack.Push(routine);
+			Coroutine co = new Coroutine { m_owner = mb, m_methodName = name, m_routine = routine };
 			coroutines.Add(co);
 			Step(co);
 			return co;
 		}
 
+		/// <summary>Runs the routine to its next yield: null waits a frame, WaitForSeconds its time.</summary>
 		static void Step(Coroutine co)
 		{
-			co.m_endOfFrame = false;
-			co.m_waitOn = null;
-			while (!co.m_done)
-			{
-				IEnumerator top = co.m_stack.Peek();
-				bool more;
-				try { more = top.MoveNext(); }
-				catch (Exception e) { Debug.LogException(e); co.m_done = true; return; }
-				if (co.m_done) return;
-				if (!more)
-				{
-					co.m_stack.Pop();
-					if (co.m_stack.Count == 0) { co.m_done = true; return; }
-					continue;
-				}
-				object y = top.Current;
-				if (y is IEnumerator) { co.m_stack.Push((IEnumerator)y); continue; }
-				co.m_waitFrame = frameCount;
-				co.m_waitTime = 0;
-				if (y is WaitForSeconds) co.m_waitTime = timeD + ((WaitForSeconds)y).m_Seconds;
-				else if (y is WaitForEndOfFrame) { co.m_endOfFrame = true; if (inFrame && !inEndOfFrame) co.m_waitFrame--; }
-				else if (y is Coroutine) co.m_waitOn = (Coroutine)y;
-				return;
-			}
+			bool more;
+			try { more = co.m_routine.MoveNext(); }
+			catch (Exception e) { Debug.LogException(e); co.m_done = true; return; }
+			if (co.m_done) return;
+			if (!more) { co.m_done = true; return; }
+			WaitForSeconds w = co.m_routine.Current as WaitForSeconds;
+			co.m_waitFrame = frameCount;
+			co.m_waitTime = w != null ? timeD + w.m_Seconds : 0;
 		}
 
-		static bool inEndOfFrame;
-
-		static void RunCoroutines(bool endOfFrame)
+		static void RunCoroutines()
 		{
-			inEndOfFrame = endOfFrame;
 			for (int i = 0; i < coroutines.Count; i++)
 			{
 				Coroutine co = coroutines[i];
-				if (co.m_done || co.m_endOfFrame != endOfFrame) continue;
-				if (co.m_waitOn != null) { if (!co.m_waitOn.m_done) continue; }
-				else if (frameCount <= co.m_waitFrame || timeD + 1e-6 < co.m_waitTime) continue;
+				if (co.m_done || frameCount <= co.m_waitFrame || timeD + 1e-6 < co.m_waitTime) continue;
 				Step(co);
 			}
-			inEndOfFrame = false;
 		}
 
 		internal static void StopCoroutines(MonoBehaviour mb, Predicate<Coroutine> which)
@@ -532,23 +491,16 @@ namespace UnityEngine
 
 		// ---- Invoke --------------------------------------------------------------------------
 
-		internal static void AddInvoke(MonoBehaviour mb, string name, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour mb, string name, float time)
 		{
 			if (mb.m_destroyed) return;
-			invokes.Add(new InvokeEntry { owner = mb, name = name, at = timeD + Math.Max(0f, time), repeat = repeat, frame = frameCount });
+			invokes.Add(new InvokeEntry { owner = mb, name = name, at = timeD + Math.Max(0f, time), frame = frameCount });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour mb, string name)
 		{
 			foreach (InvokeEntry e in invokes)
 				if (e.owner == mb && (name == null || e.name == name)) e.done = true;
-		}
-
-		internal static bool IsInvoking(MonoBehaviour mb, string name)
-		{
-			foreach (InvokeEntry e in invokes)
-				if (!e.done && e.owner == mb && (name == null || e.name == name)) return true;
-			return false;
 		}
 
 		static void RunInvokes()
@@ -558,10 +510,10 @@ namespace UnityEngine
 			{
 				InvokeEntry e = invokes[i];
 				if (e.done || e.frame >= frameCount || timeD + 1e-6 < e.at) continue;
-				if (e.repeat > 0) e.at += e.repeat; else e.done = true;
-				if (e.owner.m_destroyed) { e.done = true; continue; }
+				e.done = true;
+				if (e.owner.m_destroyed) continue;
 				MethodInfo m = FindMessage(e.owner.GetType(), e.name);
-				if (m == null) { e.done = true; Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.name + " couldn't be called."); continue; }
+				if (m == null) { Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.name + " couldn't be called."); continue; }
 				Invoke(e.owner, m, null);
 			}
 		}

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+	public enum SendMessageOptions { DontRequireReceiver = 1 }
 
 	public sealed class GameObject : Object
 	{
@@ -16,7 +16,6 @@ namespace UnityEngine
 		int m_layer;
 		string m_tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			m_name = name;
@@ -25,12 +24,7 @@ namespace UnityEngine
 			m_components.Add(m_transform);
 			Engine.RegisterObject(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
-		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return m_transform; } }
 		public int layer { get { return m_layer; } set { m_layer = value; } }
 		public string tag { get { return m_tag; } set { m_tag = value ?? "Untagged"; } }
@@ -108,15 +102,9 @@ namespace UnityEngine
 				foreach (Transform ch in m_transform.m_children) ch.m_go.Collect(type, true, includeInactive, into);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		/// <summary>Calls the method on every MonoBehaviour of this object (any visibility); not sent to inactive objects.</summary>
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, methodName, value); }
 
 		/// <summary>An active object by name, or by path "a/b".</summary>
 		public static GameObject Find(string name)
@@ -137,8 +125,5 @@ namespace UnityEngine
 		}
 
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's API: MonoBehaviour (messages, coroutines, Invoke) and the yield instructions.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -13,19 +12,15 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-	/// <summary>A running coroutine; yield it to wait until it ends.</summary>
+	/// <summary>A running coroutine.</summary>
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_owner;
 		internal string m_methodName;
-		internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
+		internal IEnumerator m_routine;
 		internal bool m_done;
 		internal int m_waitFrame;
 		internal double m_waitTime;
-		internal bool m_endOfFrame;
-		internal Coroutine m_waitOn;
 		internal Coroutine() { }
 	}
 
@@ -42,14 +37,9 @@ namespace UnityEngine
 			return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.m_methodName == methodName); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
+		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
 		internal override void EngineAwake() { Engine.CallMessage(this, "Awake"); }
 		internal override void EngineEnable()

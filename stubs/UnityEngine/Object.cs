@@ -28,12 +28,10 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return IsAlive(o); }
 
 		internal Object ShallowClone() { Object c = (Object)MemberwiseClone(); c.m_id = ++sNextId; c.m_destroyed = false; return c; }
 
-		public static Object Instantiate(Object original) { return Serialization.Instantiate(original, null, false, Vector3.zero, Quaternion.identity); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Serialization.Instantiate(original, null, true, position, rotation); }
+		public static Object Instantiate(Object original) { return Serialization.Instantiate(original); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
 		/// <summary>Destroyed at the end of the frame.</summary>
@@ -53,9 +51,7 @@ namespace UnityEngine
 			}
 			return found.ToArray();
 		}
-		public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
 		public static Object FindObjectOfType(Type type) { Object[] a = FindObjectsOfType(type); return a.Length > 0 ? a[0] : null; }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
 		/// <summary>Keeps the object's root GameObject (and so the whole tree) across LoadLevel.</summary>
 		public static void DontDestroyOnLoad(Object target)

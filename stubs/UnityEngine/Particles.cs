@@ -11,20 +11,12 @@ namespace UnityEngine
 		[NonSerialized] bool m_playing;
 		[NonSerialized] double m_startedAt;
 
-		public struct EmissionModule
-		{
-			readonly ParticleSystem ps;
-			internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
-			public bool enabled { get { return ps.enableEmission; } set { ps.enableEmission = value; } }
-		}
-
 		public float duration { get; set; } = 5f;
 		public bool loop { get; set; } = true;
 		/// <summary>As in the engine, on by default: the system plays when its object becomes active.</summary>
 		public bool playOnAwake { get; set; } = true;
 		public float startLifetime { get; set; } = 5f;
 		public bool enableEmission { get; set; } = true;
-		public EmissionModule emission { get { return new EmissionModule(this); } }
 
 		/// <summary>From Play until Stop; a non-looping system ends after its duration and its particles' lifetime.</summary>
 		public bool isPlaying { get { return m_playing && (loop || Engine.timeD - m_startedAt < duration + startLifetime); } }

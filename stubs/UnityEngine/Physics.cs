@@ -6,9 +6,5 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 	}
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public Vector3 size { get; set; } = Vector3.one;
-	}
+	public class BoxCollider : Collider { }
 }

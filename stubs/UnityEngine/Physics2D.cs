@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force = 0, Impulse = 1 }
+	public enum ForceMode2D { Impulse = 1 }
 
 	public struct LayerMask
 	{
@@ -16,49 +16,27 @@ namespace UnityEngine
 	public sealed class PhysicsMaterial2D : Object
 	{
 		public float bounciness { get; set; }
-		public PhysicsMaterial2D() { }
 		public PhysicsMaterial2D(string name) { m_name = name; }
 	}
 
-	public class Collision2D
-	{
-		/// <summary>The other object's collider.</summary>
-		public Collider2D collider { get; internal set; }
-		public Collider2D otherCollider { get; internal set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Vector2 relativeVelocity { get; internal set; }
-	}
+	public class Collision2D { }
 
 	public class Rigidbody2D : Component
 	{
-		[NonSerialized] internal Vector2 m_force;
+		internal Vector2 velocity;
+		internal float angularVelocity; // degrees per second about z
 
 		public Rigidbody2D() { Physics2D.bodies.Add(this); }
 
-		public Vector2 velocity { get; set; }
-		/// <summary>Degrees per second about z.</summary>
-		public float angularVelocity { get; set; }
-		public float mass { get; set; } = 1f;
-		public float gravityScale { get; set; } = 1f;
-		public bool isKinematic { get; set; }
-		public bool fixedAngle { get; set; }
-
-		public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
-		public void AddForce(Vector2 force, ForceMode2D mode)
-		{
-			if (mode == ForceMode2D.Impulse) velocity += force / mass; else m_force += force;
-		}
-		public void AddForceAtPosition(Vector2 force, Vector2 position) { AddForceAtPosition(force, position, ForceMode2D.Force); }
-		/// <summary>The force, and (for an impulse) the spin it gives about the body's centre.</summary>
+		/// <summary>The impulse on a body of mass 1, and the spin it gives about the body's centre.</summary>
 		public void AddForceAtPosition(Vector2 force, Vector2 position, ForceMode2D mode)
 		{
-			AddForce(force, mode);
+			velocity += force;
 			Vector2 r = position - (Vector2)transform.position;
 			Collider2D c = GetComponent<Collider2D>();
 			Vector2 h = c != null ? c.HalfExtents() : new Vector2(0.5f, 0.5f);
-			float inertia = Math.Max(1e-6f, mass * (h.x * h.x + h.y * h.y) / 2f);
-			if (mode == ForceMode2D.Impulse) angularVelocity += (r.x * force.y - r.y * force.x) / inertia * Mathf.Rad2Deg;
+			float inertia = Math.Max(1e-6f, (h.x * h.x + h.y * h.y) / 2f);
+			angularVelocity += (r.x * force.y - r.y * force.x) / inertia * Mathf.Rad2Deg;
 		}
 	}
 
@@ -66,14 +44,13 @@ namespace UnityEngine
 	{
 		public Collider2D() { Physics2D.colliders.Add(this); }
 		public bool isTrigger { get; set; }
-		public Vector2 offset { get; set; }
 		public PhysicsMaterial2D sharedMaterial { get; set; }
 		public Rigidbody2D attachedRigidbody
 		{
 			get { for (Transform t = transform; t != null; t = t.m_parent) { Rigidbody2D b = t.m_go.GetComponent<Rigidbody2D>(); if (b != null) return b; } return null; }
 		}
 
-		internal Vector2 WorldCenter() { return transform.TransformPoint(offset); }
+		internal Vector2 WorldCenter() { return transform.position; }
 		internal virtual Vector2 LocalHalf() { return Vector2.zero; }
 		/// <summary>Half size of the world-aligned box around the shape.</summary>
 		internal virtual Vector2 HalfExtents()
@@ -101,8 +78,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Each frame: bodies move under gravity, forces and velocity; a body's collider that enters a trigger sends
-	/// OnTriggerEnter2D to both objects (once per entry, OnTriggerExit2D on leaving); one that hits a solid collider
+	/// Each frame: bodies move under gravity and their velocity; a body's collider that enters a trigger sends
+	/// OnTriggerEnter2D to both objects (once per entry); one that hits a solid collider
 	/// is pushed out, bounces (the larger bounciness of the two materials, 0.5 without one; none below 1 unit/s) and
 	/// sends OnCollisionEnter2D to both. World-aligned boxes and circles.
 	/// </summary>
@@ -113,13 +90,10 @@ namespace UnityEngine
 		static Dictionary<long, Contact> contacts = new Dictionary<long, Contact>();
 		const float DefaultBounciness = 0.5f, VelocityThreshold = 1f;
 
-		static Physics2D() { ResetToDefault(); }
+		static readonly Vector2 gravity = new Vector2(0, -9.81f);
 
-		public static Vector2 gravity { get; set; }
+		class Contact { public Collider2D a, b; public bool trigger; }
 
-		class Contact { public Collider2D a, b; public bool trigger; public Vector2 relVel; }
-
-		internal static void ResetToDefault() { gravity = new Vector2(0, -9.81f); }
 		internal static void Clear() { bodies.Clear(); colliders.Clear(); contacts.Clear(); }
 
 		internal static void Step(float dt)
@@ -136,8 +110,7 @@ namespace UnityEngine
 
 		static void Move(Rigidbody2D body, float dt, List<Collider2D> live, Dictionary<long, Contact> now)
 		{
-			if (!body.isKinematic) body.velocity += (gravity * body.gravityScale + body.m_force / body.mass) * dt;
-			body.m_force = Vector2.zero;
+			body.velocity += gravity * dt;
 			List<Collider2D> own = live.FindAll(c => c.attachedRigidbody == body);
 			float minHalf = float.MaxValue;
 			foreach (Collider2D c in own) minHalf = Math.Min(minHalf, Min(c.HalfExtents()));
@@ -159,8 +132,8 @@ namespace UnityEngine
 						Penetration(mine, other, out n, out depth);
 						if (depth <= -skin || (trigger && depth <= 0)) continue;
 						long key = Key(mine, other);
-						if (!now.ContainsKey(key)) now[key] = new Contact { a = mine, b = other, trigger = trigger, relVel = body.velocity };
-						if (trigger || body.isKinematic || depth <= 0) continue;
+						if (!now.ContainsKey(key)) now[key] = new Contact { a = mine, b = other, trigger = trigger };
+						if (trigger || depth <= 0) continue;
 						t.position += new Vector3(n.x * depth, n.y * depth, 0);
 						float vn = Vector2.Dot(body.velocity, n);
 						if (vn >= 0) continue;
@@ -168,7 +141,7 @@ namespace UnityEngine
 						body.velocity -= (1f + e) * vn * n;
 					}
 			}
-			if (!body.fixedAngle && body.angularVelocity != 0) t.Rotate(new Vector3(0, 0, body.angularVelocity * dt), Space.World);
+			if (body.angularVelocity != 0) t.Rotate(new Vector3(0, 0, body.angularVelocity * dt), Space.World);
 		}
 
 		static float Min(Vector2 v) { return Math.Min(v.x, v.y); }
@@ -219,8 +192,6 @@ namespace UnityEngine
 			contacts = now;
 			foreach (KeyValuePair<long, Contact> p in now)
 				if (!before.ContainsKey(p.Key)) Send(p.Value, p.Value.trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D");
-			foreach (KeyValuePair<long, Contact> p in before)
-				if (!now.ContainsKey(p.Key)) Send(p.Value, p.Value.trigger ? "OnTriggerExit2D" : "OnCollisionExit2D");
 		}
 
 		static void Send(Contact c, string message)
@@ -232,8 +203,8 @@ namespace UnityEngine
 				Engine.Send(c.a.m_go, message, c.b);
 				return;
 			}
-			Engine.Send(c.a.m_go, message, new Collision2D { collider = c.b, otherCollider = c.a, relativeVelocity = c.relVel });
-			Engine.Send(c.b.m_go, message, new Collision2D { collider = c.a, otherCollider = c.b, relativeVelocity = -c.relVel });
+			Engine.Send(c.a.m_go, message, new Collision2D());
+			Engine.Send(c.b.m_go, message, new Collision2D());
 		}
 	}
 }

@@ -40,20 +40,16 @@ namespace UnityEngine
 	{
 		int m_renderQueue = -1;
 
-		public Material(Shader shader) { this.shader = shader; m_name = shader != null ? shader.name : ""; }
+		public Material(Shader shader) { m_name = shader != null ? shader.name : ""; }
 		public Material(Material source)
 		{
 			m_name = source.name;
-			shader = source.shader;
 			m_renderQueue = source.m_renderQueue;
-			color = source.color;
 			mainTexture = source.mainTexture;
 		}
 
-		public Shader shader { get; set; }
 		/// <summary>The shader's queue (2000, geometry) until set.</summary>
 		public int renderQueue { get { return m_renderQueue >= 0 ? m_renderQueue : 2000; } set { m_renderQueue = value; } }
-		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get; set; }
 	}
 
@@ -61,8 +57,6 @@ namespace UnityEngine
 	{
 		Material m_shared;
 		[NonSerialized] bool m_instanced;
-
-		public bool enabled { get; set; } = true;
 
 		/// <summary>The first read gives this renderer its own copy of the shared material (a default one when it has none).</summary>
 		public Material material
@@ -77,7 +71,6 @@ namespace UnityEngine
 				}
 				return m_shared;
 			}
-			set { m_shared = value; m_instanced = true; }
 		}
 		public Material sharedMaterial { get { return m_shared; } set { m_shared = value; m_instanced = false; } }
 	}

@@ -11,13 +11,12 @@ namespace UnityEngine
 		readonly byte[] m_bytes;
 		internal TextAsset(string name, byte[] bytes) { m_name = name; m_bytes = bytes; }
 		public string text { get { return new UTF8Encoding(false).GetString(m_bytes).TrimStart('\uFEFF'); } }
-		public byte[] bytes { get { return m_bytes; } }
 		public override string ToString() { return text; }
 	}
 
 	/// <summary>
-	/// Loads by path without extension from &lt;app base dir&gt;/Resources (or GAME_RESOURCES): .txt/.xml/.json/.bytes as
-	/// TextAsset, .png as Texture2D, .wav/.ogg as AudioClip, each named after its file. Null when missing or of another type.
+	/// Loads by path without extension from &lt;app base dir&gt;/Resources (or GAME_RESOURCES): .txt/.xml/.json as
+	/// TextAsset, .png as Texture2D, .wav as AudioClip, each named after its file. Null when missing or of another type.
 	/// </summary>
 	public static class Resources
 	{
@@ -62,13 +61,13 @@ namespace UnityEngine
 			Object o;
 			if (cache.TryGetValue(path, out o)) return o;
 			string name = Path.GetFileName(path);
-			foreach (string ext in new[] { ".txt", ".xml", ".json", ".bytes", ".png", ".wav", ".ogg" })
+			foreach (string ext in new[] { ".txt", ".xml", ".json", ".png", ".wav" })
 			{
 				string file = Path.Combine(Root, path) + ext;
 				if (!File.Exists(file)) continue;
 				byte[] data = File.ReadAllBytes(file);
 				if (ext == ".png") { Texture2D t = new Texture2D(0, 0) { name = name }; t.LoadImage(data); o = t; }
-				else if (ext == ".wav" || ext == ".ogg") o = AudioClip.FromFile(name, data);
+				else if (ext == ".wav") o = new AudioClip { name = name };
 				else o = new TextAsset(name, data);
 				break;
 			}

@@ -89,7 +89,7 @@ namespace UnityEngine
 
 		// ---- Instantiate ---------------------------------------------------------------------
 
-		internal static Object Instantiate(Object original, Transform parent, bool place, Vector3 pos, Quaternion rot)
+		internal static Object Instantiate(Object original)
 		{
 			if ((object)original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject;
@@ -104,10 +104,8 @@ namespace UnityEngine
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject root = CloneTree(src, map, pairs);
 			root.m_name = src.m_name + "(Clone)";
-			Transform rt = root.m_transform;
-			if (parent != null) { rt.m_parent = parent; parent.m_children.Add(rt); }
-			else { rt.m_localPosition = src.m_transform.position; rt.m_localRotation = src.m_transform.rotation; }
-			if (place) { rt.position = pos; rt.rotation = rot; }
+			root.m_transform.m_localPosition = src.m_transform.position;
+			root.m_transform.m_localRotation = src.m_transform.rotation;
 			Dictionary<object, object> seen = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			foreach (KeyValuePair<Component, Component> p in pairs)
 			{

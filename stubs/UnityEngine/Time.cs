@@ -3,11 +3,8 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-		public static float time { get { return (float)Engine.timeD; } }
-		public static float realtimeSinceStartup { get { return (float)Engine.realTimeD; } }
+		public static float deltaTime { get { return Engine.FrameTime; } }
+		public static float realtimeSinceStartup { get { return (float)Engine.timeD; } }
 		public static int frameCount { get { return Engine.frameCount; } }
-		public static float timeScale { get; set; } = 1f;
 	}
 }

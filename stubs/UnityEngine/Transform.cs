@@ -19,7 +19,7 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
 		public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
 		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
-		public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { m_localRotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } }
 
 		public Vector3 position
 		{
@@ -31,7 +31,7 @@ namespace UnityEngine
 			get { return m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation; }
 			set { m_localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 lossyScale { get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); } }
 
 		public Vector3 TransformPoint(Vector3 p)
@@ -55,8 +55,8 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 		/// <summary>Setting the parent keeps the world position, rotation and (roughly) scale.</summary>
-		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
-		public void SetParent(Transform p, bool worldPositionStays)
+		public Transform parent { get { return m_parent; } set { SetParent(value); } }
+		void SetParent(Transform p)
 		{
 			if (p == m_parent || m_go == null || m_go.m_destroyed) return;
 			for (Transform t = p; t != null; t = t.m_parent) if (t == this) return;
@@ -65,13 +65,10 @@ namespace UnityEngine
 			if (m_parent != null) m_parent.m_children.Remove(this);
 			m_parent = p;
 			if (p != null) p.m_children.Add(this);
-			if (worldPositionStays)
-			{
-				position = pos;
-				rotation = rot;
-				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-				m_localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-			}
+			position = pos;
+			rotation = rot;
+			Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+			m_localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			bool after = m_go.activeInHierarchy;
 			if (before != after) Engine.ActivationChanged(m_go, after);
 		}
