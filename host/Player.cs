@@ -24,7 +24,7 @@ public static class Player {
 		string line;
 		while ((line = Console.ReadLine()) != null) {
 			if (line.Trim() == "quit") break;
-			Run(line);
+			try { Run(line); } catch (Exception e) { Console.WriteLine("? " + line + ": " + e.Message); }
 		}
 	}
 

@@ -142,7 +142,13 @@ public static class Capsule {
 		Kit.Wire(gcvc.ts_cachaponResult.onFinished, gcvc, "finishResult");
 		gcvc.uis_labelBG = Sprite("ResultLabelBG", gcvc.go_root, "result_label_bg");
 		gcvc.uiLabel_cachaponName = Kit.Add<UILabel>("ResultName", gcvc.go_root);
+		MatchWIdgetDepth nameDepth = gcvc.uiLabel_cachaponName.gameObject.AddComponent<MatchWIdgetDepth>();
+		nameDepth.targetWidget = gcvc.uis_labelBG;
+		nameDepth.selfWidget = gcvc.uiLabel_cachaponName;
+		nameDepth.offset = 1;
 		gcvc.ps_open = Kit.Add<ParticleSystem>("OpenEffect", gcvc.go_root);
+		// The particles draw above the result's widgets.
+		gcvc.ps_open.gameObject.AddComponent<SetRenderQueue>().renderQueue = 3100;
 		gcvc.ps_open.playOnAwake = false;
 		gcvc.ps_open.loop = false;
 		Kit.Add<GetCachponViewBtn>("ResultCloseBtn", gcvc.go_root).getCachaponViewController = gcvc;

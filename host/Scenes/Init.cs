@@ -13,6 +13,6 @@ public static class InitScene {
 		Kit.Add<ParseController>("ParseController").gameObject.AddComponent<DontDestroy>();
 		DebugSetting debugSetting = Kit.Add<DebugSetting>("DebugSetting");
 		debugSetting.l_debugClass = new List<DebugClass>();
-		debugSetting.gameObject.AddComponent<DontDestroy>();
+		debugSetting.gameObject.AddComponent<DontDestroyOnLoad>();
 	}
 }
