@@ -1,6 +1,5 @@
 // Stand-in for the Chartboost ad SDK: no ad service; a cache makes the ad available, a show displays it for ShowSeconds, events a frame later.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,7 +9,7 @@ namespace ChartboostSDK
   /// The SDK's scene object and its static API. The object is made on first use and holds what is
   /// cached and the callbacks still to come; an engine reset drops it, as a new app start would.
   /// </summary>
-  public class Chartboost : MonoBehaviour
+  public class Chartboost : AdService<Chartboost>
   {
     // Clicks, in-play ads and click confirmations never happen here, so their events are never raised.
 #pragma warning disable 0067
@@ -45,59 +44,16 @@ namespace ChartboostSDK
 #pragma warning restore 0067
 
     /// <summary>
-    /// No ad is served: every cache and show fails with NoAdFound. Default: ADS_NO_FILL names "chartboost".
-    /// </summary>
-    public static bool NoFill { get; set; } = ("," + Environment.GetEnvironmentVariable("ADS_NO_FILL") + ",").ToLower().Replace(" ", "").Contains(",chartboost,");
-
-    /// <summary>
-    /// Seconds a shown ad stays on screen before the user closes it; below 0 it is never closed.
-    /// Default: ADS_SHOW_SECONDS, else 1.
-    /// </summary>
-    public static float ShowSeconds { get; set; } = float.TryParse(Environment.GetEnvironmentVariable("ADS_SHOW_SECONDS"),
-      System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds) ? seconds : 1;
-
-    /// <summary>
     /// The dashboard sets the reward of a rewarded video; here every completed one gives this amount.
     /// </summary>
     const int REWARD = 1;
 
-    static Chartboost _sdk;
+    void Awake()
+    {
+      Debug.Log("Chartboost: start " + CBSettings.Instance.androidAppId);
+    }
+
     readonly HashSet<string> cached = new HashSet<string>();
-
-    static Chartboost sdk
-    {
-      get
-      {
-        if (_sdk == null)
-        {
-          Debug.Log("Chartboost: start " + CBSettings.Instance.androidAppId);
-          GameObject go = new GameObject("Chartboost");
-          DontDestroyOnLoad(go);
-          _sdk = go.AddComponent<Chartboost>();
-        }
-        return _sdk;
-      }
-    }
-
-    void OnDestroy()
-    {
-      if (_sdk == this)
-        _sdk = null;
-    }
-
-    /// <summary>
-    /// The action runs on a later frame, after the seconds given.
-    /// </summary>
-    static void later(float seconds, Action action)
-    {
-      sdk.StartCoroutine(after(seconds, action));
-    }
-
-    static IEnumerator after(float seconds, Action action)
-    {
-      yield return new WaitForSeconds(seconds);
-      action();
-    }
 
     static void cache(string kind, CBLocation location, Action<CBLocation> onCache, Func<Action<CBLocation, CBImpressionError>> onFail)
     {
