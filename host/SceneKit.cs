@@ -8,12 +8,31 @@ using UnityEngine;
 public static class Kit {
 	public static GameObject Obj(string name, GameObject parent = null) {
 		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
+		if (parent == null) return go;
+		// Placed in the parent's own units, as a scene holds it (NGUI's AddChild does the same).
+		go.transform.parent = parent.transform;
+		go.transform.localPosition = Vector3.zero;
+		go.transform.localScale = Vector3.one;
 		return go;
 	}
 
 	public static T Add<T>(string name, GameObject parent = null) where T : Component {
 		return Obj(name, parent).AddComponent<T>();
+	}
+
+	public static UISprite Sprite(string name, GameObject parent, string spriteName) {
+		UISprite s = Add<UISprite>(name, parent);
+		s.spriteName = spriteName;
+		return s;
+	}
+
+	/// <summary>
+	/// Scene tweens wait, off, until played.
+	/// </summary>
+	public static T Tween<T>(T tween, float duration) where T : UITweener {
+		tween.enabled = false;
+		tween.duration = duration;
+		return tween;
 	}
 
 	/// <summary>

@@ -85,6 +85,8 @@ public class BallTests {
 		int coins = Coins;
 		Player.Run("click OkBtn");
 		Assert.Equal(coins - GC.eachBallPrice, Coins);
+		// No way back while the round is under way.
+		Player.Run("click BallGameBackBtn");
 		Assert.Equal(Game.l_normalRewardSet.OrderBy(r => r), Game.l_rewards.OrderBy(r => r));
 
 		int slot = PlayUntilLanded();
@@ -111,6 +113,9 @@ public class BallTests {
 		Assert.True(start.parent.activeSelf);
 		Assert.False(View.ballRewardView.parent.activeSelf);
 		Assert.False(start.col_ok.enabled);
+		Player.Run("click BallGameBackBtn");
+		Player.Run("wait 0.1");
+		Assert.Equal("CapsuleToy_Main", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -84,6 +84,18 @@ public class CapsuleTests {
 	}
 
 	[Fact]
+	public void TheMachineViewIsLeftOnlyWhileItWaitsForACoin() {
+		Boot();
+		Player.Run("click CoinBtn");
+		Player.Run("click CoinMachineBtn");
+		Player.Run("click BallGameBtn");
+		Player.Run("wait 0.1");
+		Assert.Equal("CapsuleToy_Main", Application.loadedLevelName);
+		Assert.Equal(CachaponState.NormalCoin, CC.getCurrentState());
+		Assert.Equal(200, Coin);
+	}
+
+	[Fact]
 	public void GetCachaShowsAtOnceOnlyWhenReleasedAndGrantsOnce() {
 		Boot();
 		Player.Run("click CoinBtn");

@@ -60,6 +60,7 @@ public class CollectionTests {
 
 		Player.Run("click BookCloseBtn");
 		Assert.False(Book.IsInCollectionBook());
+		Assert.False(Book.uis_nextPage.gameObject.activeInHierarchy);
 		Assert.True(UnvierseViewController.GetInstance().checkingState());
 		// A closed book ignores its buttons.
 		Player.Run("click NextBtn");
@@ -82,8 +83,14 @@ public class CollectionTests {
 
 		Player.Run("click NextBtn");
 		Assert.Equal("1/2", Book.uiLabel_Page.text);
+		Assert.True(Page.uiLabel_Owned.gameObject.activeInHierarchy);
 		Player.Run("click ObjCloseBtn");
 		Assert.False(Page.isInCollectionObj());
+		// A closed page is off screen: its Sell button takes no click.
+		int coin = GC.currentPlayerData.coin;
+		Player.Run("click SellBtn");
+		Assert.Equal(coin, GC.currentPlayerData.coin);
+		Assert.False(Page.uiLabel_Owned.gameObject.activeInHierarchy);
 		Player.Run("click NextBtn");
 		Assert.Equal("2/2", Book.uiLabel_Page.text);
 	}
@@ -103,6 +110,7 @@ public class CollectionTests {
 		Assert.Equal(coin + 20, GC.currentPlayerData.coin);
 		Assert.Equal(0, GC.checkOwnedCachpon("c01"));
 		Assert.False(Page.isInCollectionObj());
+		Assert.False(Page.uiLabel_Owned.gameObject.activeInHierarchy);
 		Assert.Equal("icon_locked_a", Slot(0).uis_icon.spriteName);
 		Assert.False(Slot(0).uiLabel_owned.gameObject.activeSelf);
 	}

@@ -66,6 +66,12 @@ public class MenuTests : IDisposable {
 		Player.Run("wait 1");
 		Assert.Equal(CrossPromotionViewState.SmallCP, cpvc.currentState);
 		Assert.True(Obj("CrossPromotion/CPPanel").activeSelf);
+		// Its camera covers the panel's corners, 600 by 200 pixels centred 400 below the screen's middle.
+		Rect rect = Obj("CPCamera").GetComponent<Camera>().rect;
+		Assert.Equal(20f / 640, rect.x, 2);
+		Assert.Equal(68f / 1136, rect.y, 2);
+		Assert.Equal(600f / 640, rect.width, 2);
+		Assert.Equal(200f / 1136, rect.height, 2);
 	}
 
 	[Fact]

@@ -13,7 +13,10 @@ public static class BallGame {
 	[Scene("CapsuleToy_Main")]
 	static void Main() {
 		GameObject buttonGroup = GameObject.Find("ButtonGroupPanel/Root");
-		Kit.OnClick(Sprite("BallGameBtn", buttonGroup, "btn_ballGame").gameObject, () => Load("ballGame"));
+		// Like the machine view's back button, it leaves only while the machine waits for a coin.
+		Kit.OnClick(Kit.Sprite("BallGameBtn", buttonGroup, "btn_ballGame").gameObject, () => {
+			if (GameViewController.GetInstance().collider_back.enabled) Load("ballGame");
+		});
 	}
 
 	static void Load(string key) {
@@ -32,7 +35,6 @@ public static class BallGame {
 		Kit.OnClick(cvc.transform.Find("BookCloseBtn").gameObject, () => bookPanel.SetActive(false));
 
 		Coins.CoinBar();
-		Kit.OnClick(Sprite("BallGameBackBtn", null, "btn_back").gameObject, () => Load("main"));
 		Kit.Add<BallInfoController>("BallInfo");
 
 		BallGameViewController vc = Kit.Add<BallGameViewController>("BallGameView");
@@ -46,6 +48,10 @@ public static class BallGame {
 		bgc.l_extraRewardSet3 = Rewards(1, 2, 2, 2);
 		bgc.l_extraRewardSet4 = Rewards(0, 3, 2, 2);
 		vc.ballGameController = bgc;
+		// No way back while a round is under way: from OK until the confirm ends it.
+		Kit.OnClick(Kit.Sprite("BallGameBackBtn", null, "btn_back").gameObject, () => {
+			if (bgc.state == BallGameController.State.Begin) Load("main");
+		});
 
 		GameObject world = Kit.Obj("BallWorld");
 		PhysicsMaterial2D material = new PhysicsMaterial2D("ballGame");
@@ -62,7 +68,7 @@ public static class BallGame {
 		startAnim.transform.position = new Vector3(0, 2, 0);
 		vc.tex_char = Kit.Add<UITexture>("StartChar", startAnim);
 		vc.tex_char.transform.localPosition = new Vector3(-0.8f, 0, 0);
-		vc.spr_ball = Sprite("StartBall", startAnim, "ball");
+		vc.spr_ball = Kit.Sprite("StartBall", startAnim, "ball");
 		vc.spr_ball.transform.localPosition = new Vector3(0.8f, 0, 0);
 		vc.tex_char.gameObject.SetActive(false);
 		vc.spr_ball.gameObject.SetActive(false);
@@ -93,7 +99,7 @@ public static class BallGame {
 		launcher.transform.position = new Vector3(0, 6, 0);
 		launcher.curve_move = AnimationCurve.Linear(0, 0, 1, 1);
 		launcher.f_impulse = 6;
-		Sprite("LauncherBody", launcher.trans_body.gameObject, "ball_launcher");
+		Kit.Sprite("LauncherBody", launcher.trans_body.gameObject, "ball_launcher");
 		launcher.trans_force.parent = launcher.trans_body;
 		launcher.trans_force.localPosition = Vector3.zero;
 		launcher.trans_genBall.parent = launcher.trans_body;
@@ -135,8 +141,8 @@ public static class BallGame {
 			box.size = new Vector2(HoleWidth - 0.2f, 1);
 			triggers[i] = trigger;
 			slot.trans_slots[i] = trigger.transform;
-			slot.spr_slots[i] = Sprite("HoleIcon" + i, trigger.gameObject, "ball_reward_new");
-			slot.spr_lights[i] = Sprite("HoleLight" + i, trigger.gameObject, "ball_light");
+			slot.spr_slots[i] = Kit.Sprite("HoleIcon" + i, trigger.gameObject, "ball_reward_new");
+			slot.spr_lights[i] = Kit.Sprite("HoleLight" + i, trigger.gameObject, "ball_light");
 		}
 		for (int i = 0; i < 6; i++) Wall("Divider" + i, world, material, new Vector3((i - 2.5f) * HoleWidth, HoleY + 0.25f, 0), new Vector2(0.2f, 1.5f));
 		Wall("WallLeft", world, material, new Vector3(-3.5f * HoleWidth - 0.1f, 1, 0), new Vector2(0.2f, 12));
@@ -159,16 +165,16 @@ public static class BallGame {
 		BallStartView view = Kit.Add<BallStartView>("BallStartView");
 		view.parent = Panel("StartPanel", view.gameObject, out view.twn_open);
 		view.s_defaultCharSprName = "icon_char_select";
-		view.spr_char = Sprite("BetChar", view.parent, view.s_defaultCharSprName);
+		view.spr_char = Kit.Sprite("BetChar", view.parent, view.s_defaultCharSprName);
 		view.spr_char.gameObject.AddComponent<BoxCollider>();
 		Kit.OnClick(view.spr_char.gameObject, vc.ClickedChar);
-		TweenScale prompt = Tween(view.spr_char.gameObject.AddComponent<TweenScale>(), 0.5f);
+		TweenScale prompt = Kit.Tween(view.spr_char.gameObject.AddComponent<TweenScale>(), 0.5f);
 		prompt.to = new Vector3(1.1f, 1.1f, 1);
 		prompt.style = UITweener.Style.PingPong;
 		view.twn_charSelectPrompt = prompt;
 		view.lbl_coins = Kit.Add<UILabel>("Price", view.parent);
-		view.spr_coins = Sprite("PriceCoin", view.parent, "icon_coin");
-		UISprite ok = Sprite("OkBtn", view.parent, "btn_ok");
+		view.spr_coins = Kit.Sprite("PriceCoin", view.parent, "icon_coin");
+		UISprite ok = Kit.Sprite("OkBtn", view.parent, "btn_ok");
 		view.col_ok = ok.gameObject.AddComponent<BoxCollider>();
 		view.btn_ok = Kit.OnClick(ok.gameObject, vc.ClickedOk);
 		return view;
@@ -188,17 +194,17 @@ public static class BallGame {
 	static BallRewardView RewardView(BallGameViewController vc) {
 		BallRewardView view = Kit.Add<BallRewardView>("BallRewardView");
 		view.parent = Panel("RewardPanel", view.gameObject, out view.twn_fadeIn);
-		view.spr_reward = Sprite("RewardIcon", view.parent, "");
+		view.spr_reward = Kit.Sprite("RewardIcon", view.parent, "");
 		Kit.Obj("RewardSpot", view.parent).transform.localPosition = new Vector3(0, 1, 0);
 		view.go_loss = Kit.Obj("Loss", view.parent);
 		Kit.Add<UILabel>("LossLabel", view.go_loss).text = "No luck this time";
 		view.go_gain = Kit.Obj("Gain", view.parent);
-		Sprite("GainCoin", view.go_gain, "icon_coin");
+		Kit.Sprite("GainCoin", view.go_gain, "icon_coin");
 		view.lbl_gainValue = Kit.Add<UILabel>("GainValue", view.go_gain);
 		view.go_new = Kit.Obj("New", view.parent);
-		view.spr_new = Sprite("NewIcon", view.go_new, "");
+		view.spr_new = Kit.Sprite("NewIcon", view.go_new, "");
 		view.lbl_new = Kit.Add<UILabel>("NewName", view.go_new);
-		UISprite confirm = Sprite("ConfirmBtn", view.parent, "btn_ok");
+		UISprite confirm = Kit.Sprite("ConfirmBtn", view.parent, "btn_ok");
 		confirm.gameObject.AddComponent<BoxCollider>();
 		view.btn_confirm = Kit.OnClick(confirm.gameObject, vc.ClickedConfirm);
 		return view;
@@ -208,9 +214,9 @@ public static class BallGame {
 	/// A panel (with its background) that a UIPlayTween on the view fades and scales in.
 	/// </summary>
 	static GameObject Panel(string name, GameObject view, out UIPlayTween tp) {
-		GameObject panel = Sprite(name, view, "ball_panel_bg").gameObject;
-		Tween(panel.AddComponent<TweenAlpha>(), 0.25f).from = 0;
-		Tween(panel.AddComponent<TweenScale>(), 0.25f).from = new Vector3(0.8f, 0.8f, 1);
+		GameObject panel = Kit.Sprite(name, view, "ball_panel_bg").gameObject;
+		Kit.Tween(panel.AddComponent<TweenAlpha>(), 0.25f).from = 0;
+		Kit.Tween(panel.AddComponent<TweenScale>(), 0.25f).from = new Vector3(0.8f, 0.8f, 1);
 		tp = view.AddComponent<UIPlayTween>();
 		tp.tweenTarget = panel;
 		return panel;
@@ -233,7 +239,7 @@ public static class BallGame {
 		anim.twn_prompt_icon = new BallAnimations.TWN_PROMPT_ICON();
 		// REMOVEPromptIcons pairs each copied tween with one clone, so the prompt holds a single tween.
 		anim.twn_prompt_icon.target = Kit.Obj("PromptIcon", templates).transform;
-		Tween(anim.twn_prompt_icon.target.gameObject.AddComponent<TweenScale>(), 0.5f).to = new Vector3(1.2f, 1.2f, 1);
+		Kit.Tween(anim.twn_prompt_icon.target.gameObject.AddComponent<TweenScale>(), 0.5f).to = new Vector3(1.2f, 1.2f, 1);
 
 		// The character rises in, slides into the ball and shrinks; the ball drops in, bounces, and flies to the launcher.
 		anim.twn_start = new BallAnimations.TWN_START();
@@ -255,7 +261,7 @@ public static class BallGame {
 
 		anim.twn_reward = new BallAnimations.TWN_REWARD();
 		anim.twn_reward.trans_target = Kit.Obj("Reward", templates).transform;
-		anim.twn_reward.twn = Tween(anim.twn_reward.trans_target.gameObject.AddComponent<TweenTransformVariant>(), 0.5f);
+		anim.twn_reward.twn = Kit.Tween(anim.twn_reward.trans_target.gameObject.AddComponent<TweenTransformVariant>(), 0.5f);
 		anim.twn_reward.twn.to = vc.ballRewardView.parent.transform.Find("RewardSpot");
 		templates.SetActive(false);
 
@@ -271,17 +277,17 @@ public static class BallGame {
 
 	static Transform Template(string name, GameObject parent, float duration, Vector3 scaleFrom, Vector3 scaleTo, float alphaFrom, float alphaTo) {
 		GameObject go = Kit.Obj(name, parent);
-		TweenScale ts = Tween(go.AddComponent<TweenScale>(), duration);
+		TweenScale ts = Kit.Tween(go.AddComponent<TweenScale>(), duration);
 		ts.from = scaleFrom;
 		ts.to = scaleTo;
-		TweenAlpha ta = Tween(go.AddComponent<TweenAlpha>(), duration);
+		TweenAlpha ta = Kit.Tween(go.AddComponent<TweenAlpha>(), duration);
 		ta.from = alphaFrom;
 		ta.to = alphaTo;
 		return go.transform;
 	}
 
 	static void Move(Transform template, float duration, Vector3 from, Vector3 to) {
-		TweenPosition tp = Tween(template.gameObject.AddComponent<TweenPosition>(), duration);
+		TweenPosition tp = Kit.Tween(template.gameObject.AddComponent<TweenPosition>(), duration);
 		tp.from = from;
 		tp.to = to;
 	}
@@ -294,21 +300,5 @@ public static class BallGame {
 		ps.duration = 0.5f;
 		ps.startLifetime = 0.5f;
 		return ps;
-	}
-
-	static UISprite Sprite(string name, GameObject parent, string spriteName) {
-		UISprite s = Kit.Add<UISprite>(name, parent);
-		s.transform.localPosition = Vector3.zero;
-		s.spriteName = spriteName;
-		return s;
-	}
-
-	/// <summary>
-	/// Scene tweens wait, off, until played.
-	/// </summary>
-	static T Tween<T>(T tween, float duration) where T : UITweener {
-		tween.enabled = false;
-		tween.duration = duration;
-		return tween;
 	}
 }

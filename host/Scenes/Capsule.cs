@@ -43,18 +43,18 @@ public static class Capsule {
 		cc.ballColor = new string[] { "ball_red", "ball_blue", "ball_green", "ball_yellow" };
 		cc.specialBall = "ball_gold";
 
-		UISprite machine = Sprite("CachaBtn", go, "cacha_btn");
+		UISprite machine = Kit.Sprite("CachaBtn", go, "cacha_btn");
 		cc.collider_cachapon = machine.gameObject.AddComponent<BoxCollider>();
 		CachaponBtn btn = Btn(machine.gameObject, cc, CachaponBtnType.Cachapon);
 		btn.uis_root = machine;
 		btn.unpressedName = "cacha_btn";
 		btn.pressedName = "cacha_btn_pressed";
-		cc.ts_cacha = Tween(machine.gameObject.AddComponent<TweenScale>(), 0.1f);
-		cc.tp_cachaBtn = Tween(machine.gameObject.AddComponent<TweenPosition>(), 1f);
+		cc.ts_cacha = Kit.Tween(machine.gameObject.AddComponent<TweenScale>(), 0.1f);
+		cc.tp_cachaBtn = Kit.Tween(machine.gameObject.AddComponent<TweenPosition>(), 1f);
 		cc.tp_cachaBtn.to = new Vector3(0, 10, 0);
 		cc.animationCurve_cacheBtn = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
-		cc.go_normalCachaBtn = Sprite("NormalCachaBtn", machine.gameObject, "cacha_btn_normal").gameObject;
-		cc.go_specialCachaBtn = Sprite("SpecialCachaBtn", machine.gameObject, "cacha_btn_special").gameObject;
+		cc.go_normalCachaBtn = Kit.Sprite("NormalCachaBtn", machine.gameObject, "cacha_btn_normal").gameObject;
+		cc.go_specialCachaBtn = Kit.Sprite("SpecialCachaBtn", machine.gameObject, "cacha_btn_special").gameObject;
 		// Shown by the inserted coin's type only, as after a release.
 		cc.go_normalCachaBtn.SetActive(false);
 		cc.go_specialCachaBtn.SetActive(false);
@@ -85,20 +85,14 @@ public static class Capsule {
 	}
 
 	static UISprite CoinBtn(string name, CachaponController cc, CachaponCoinType type, out UISprite icon, out TweenColor tc) {
-		UISprite sprite = Sprite(name, cc.gameObject, name == "CoinBtn" ? "btn_coin" : "btn_spCoin");
+		UISprite sprite = Kit.Sprite(name, cc.gameObject, name == "CoinBtn" ? "btn_coin" : "btn_spCoin");
 		CachaponCoinBtn btn = sprite.gameObject.AddComponent<CachaponCoinBtn>();
 		btn.cachaponController = cc;
 		btn.cachaponCoinType = type;
-		icon = Sprite("Icon", sprite.gameObject, name == "CoinBtn" ? "icon_coin" : "icon_spCoin");
-		tc = Tween(sprite.gameObject.AddComponent<TweenColor>(), 1f);
+		icon = Kit.Sprite("Icon", sprite.gameObject, name == "CoinBtn" ? "icon_coin" : "icon_spCoin");
+		tc = Kit.Tween(sprite.gameObject.AddComponent<TweenColor>(), 1f);
 		tc.style = UITweener.Style.PingPong;
 		tc.to = new Color(1f, 1f, 0.6f, 1f);
-		return sprite;
-	}
-
-	static UISprite Sprite(string name, GameObject parent, string spriteName) {
-		UISprite sprite = Kit.Add<UISprite>(name, parent);
-		sprite.spriteName = spriteName;
 		return sprite;
 	}
 
@@ -131,16 +125,16 @@ public static class Capsule {
 		GetCachaponViewController gcvc = Kit.Add<GetCachaponViewController>("ResultView");
 		gcvc.go_root = Kit.Obj("ResultRoot", gcvc.gameObject);
 		gcvc.uit_cachaponBg = Kit.Add<UITexture>("ResultBG", gcvc.go_root);
-		gcvc.ts_cachaponBg = Tween(gcvc.uit_cachaponBg.gameObject.AddComponent<TweenScale>(), 0.5f);
+		gcvc.ts_cachaponBg = Kit.Tween(gcvc.uit_cachaponBg.gameObject.AddComponent<TweenScale>(), 0.5f);
 		gcvc.uis_cachapon = Kit.Add<UISprite>("ResultBall", gcvc.go_root);
-		gcvc.tp_cachapon = Tween(gcvc.uis_cachapon.gameObject.AddComponent<TweenPosition>(), 1f);
+		gcvc.tp_cachapon = Kit.Tween(gcvc.uis_cachapon.gameObject.AddComponent<TweenPosition>(), 1f);
 		gcvc.tp_cachapon.from = new Vector3(0, -300, 0);
 		Kit.Wire(gcvc.tp_cachapon.onFinished, gcvc, "finishCachaponAnimatio");
 		gcvc.uit_cachaponResult = Kit.Add<UITexture>("ResultTexture", gcvc.go_root);
-		gcvc.ts_cachaponResult = Tween(gcvc.uit_cachaponResult.gameObject.AddComponent<TweenScale>(), 0.5f);
+		gcvc.ts_cachaponResult = Kit.Tween(gcvc.uit_cachaponResult.gameObject.AddComponent<TweenScale>(), 0.5f);
 		gcvc.ts_cachaponResult.from = Vector3.zero;
 		Kit.Wire(gcvc.ts_cachaponResult.onFinished, gcvc, "finishResult");
-		gcvc.uis_labelBG = Sprite("ResultLabelBG", gcvc.go_root, "result_label_bg");
+		gcvc.uis_labelBG = Kit.Sprite("ResultLabelBG", gcvc.go_root, "result_label_bg");
 		gcvc.uiLabel_cachaponName = Kit.Add<UILabel>("ResultName", gcvc.go_root);
 		MatchWIdgetDepth nameDepth = gcvc.uiLabel_cachaponName.gameObject.AddComponent<MatchWIdgetDepth>();
 		nameDepth.targetWidget = gcvc.uis_labelBG;
@@ -159,14 +153,5 @@ public static class Capsule {
 		gcvc.uis_labelBG.enabled = false;
 		gcvc.uiLabel_cachaponName.enabled = false;
 		gcvc.go_root.SetActive(false);
-	}
-
-	/// <summary>
-	/// Scene tweens wait, off, until played.
-	/// </summary>
-	static T Tween<T>(T tween, float duration) where T : UITweener {
-		tween.enabled = false;
-		tween.duration = duration;
-		return tween;
 	}
 }

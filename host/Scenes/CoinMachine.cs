@@ -5,8 +5,11 @@ using UnityEngine;
 public static class CoinMachine {
 	[Scene("CapsuleToy_Main")]
 	static void MainScene() {
-		Kit.OnClick(Kit.Add<UISprite>("CoinMachineBtn").gameObject, () =>
-			SceneLoader.LoadScene(SwitchProjectController.GetInstance().getProjectTitle(PlatformSettings.currentPlatform.bundleID, "genCoin")));
+		// Like the machine view's back button, it leaves only while the machine waits for a coin.
+		Kit.OnClick(Kit.Add<UISprite>("CoinMachineBtn").gameObject, () => {
+			if (GameViewController.GetInstance().collider_back.enabled)
+				SceneLoader.LoadScene(SwitchProjectController.GetInstance().getProjectTitle(PlatformSettings.currentPlatform.bundleID, "genCoin"));
+		});
 	}
 
 	/// <summary>
@@ -22,7 +25,7 @@ public static class CoinMachine {
 		UISprite genCoin = Btn("GenCoinBtn", gcm, GenCoinMachineBtnType.GenCoin);
 		Kit.Wire(genCoin.gameObject.AddComponent<UIButton>().onClick, gcm.countDownController, "startCountDown");
 		gcm.uis_fever = Btn("VideoBtn", gcm, GenCoinMachineBtnType.Video);
-		gcm.ts_fever = Tween(gcm.uis_fever.gameObject.AddComponent<TweenScale>(), 0.5f);
+		gcm.ts_fever = Kit.Tween(gcm.uis_fever.gameObject.AddComponent<TweenScale>(), 0.5f);
 		gcm.ts_fever.style = UITweener.Style.PingPong;
 		gcm.ts_fever.to = new Vector3(1.1f, 1.1f, 1f);
 		gcm.ps_coin = Kit.Add<ParticleSystem>("CoinEffect", go);
@@ -36,9 +39,9 @@ public static class CoinMachine {
 			GenedCoinView view = Kit.Add<GenedCoinView>("Coin" + i, gcm.go_pool);
 			view.controller = gcm;
 			view.gameObject.AddComponent<UISprite>().spriteName = "coin";
-			view.tt_coin = Tween(view.gameObject.AddComponent<TweenTransform>(), 0.5f);
+			view.tt_coin = Kit.Tween(view.gameObject.AddComponent<TweenTransform>(), 0.5f);
 			view.tt_coin.to = to;
-			view.ta_coin = Tween(view.gameObject.AddComponent<TweenAlpha>(), 0.5f);
+			view.ta_coin = Kit.Tween(view.gameObject.AddComponent<TweenAlpha>(), 0.5f);
 			view.ta_coin.to = 0;
 			Kit.Wire(view.tt_coin.onFinished, view, "finished");
 		}
@@ -63,12 +66,12 @@ public static class CoinMachine {
 	static CountDownController CountDown(GameObject parent) {
 		CountDownController cd = Kit.Add<CountDownController>("CountDown", parent);
 		cd.go_countDown = Kit.Obj("CountDownPanel", cd.gameObject);
-		cd.tt_countDown = Tween(cd.go_countDown.AddComponent<TweenTransform>(), 0.3f);
+		cd.tt_countDown = Kit.Tween(cd.go_countDown.AddComponent<TweenTransform>(), 0.3f);
 		cd.tt_countDown.from = Kit.Obj("Hidden", cd.gameObject).transform;
 		cd.tt_countDown.from.localPosition = new Vector3(0, 300, 0);
 		cd.tt_countDown.to = Kit.Obj("Shown", cd.gameObject).transform;
 		cd.uiLabel_coundDown = Kit.Add<UILabel>("CountDownLabel", cd.go_countDown);
-		cd.tp_label = Tween(cd.uiLabel_coundDown.gameObject.AddComponent<TweenPosition>(), 0.2f);
+		cd.tp_label = Kit.Tween(cd.uiLabel_coundDown.gameObject.AddComponent<TweenPosition>(), 0.2f);
 		cd.tp_label.from = new Vector3(0, 10, 0);
 		cd.uiSlider_progress = Kit.Add<UISlider>("CountDownSlider", cd.go_countDown);
 		cd.ps_eff = Kit.Add<ParticleSystem>("FeverEffect", cd.go_countDown);
@@ -86,7 +89,7 @@ public static class CoinMachine {
 	static TweenScale Prompt(string name, string text, CountDownController cd) {
 		UILabel label = Kit.Add<UILabel>(name, cd.gameObject);
 		label.text = text;
-		TweenScale ts = Tween(label.gameObject.AddComponent<TweenScale>(), 0.3f);
+		TweenScale ts = Kit.Tween(label.gameObject.AddComponent<TweenScale>(), 0.3f);
 		ts.from = Vector3.zero;
 		return ts;
 	}
@@ -107,14 +110,5 @@ public static class CoinMachine {
 			pop.uiLabel_btns[i] = Kit.Add<UILabel>("Label", btn.gameObject);
 			pop.uiLabel_btns[i].text = names[i];
 		}
-	}
-
-	/// <summary>
-	/// Scene tweens wait, off, until played.
-	/// </summary>
-	static T Tween<T>(T tween, float duration) where T : UITweener {
-		tween.enabled = false;
-		tween.duration = duration;
-		return tween;
 	}
 }

@@ -11,7 +11,11 @@ public static class Collection {
 		GameObject buttonGroup = GameObject.Find("ButtonGroupPanel/Root");
 		GameObject btn = Kit.Obj("CollectionBtn", buttonGroup);
 		btn.AddComponent<UISprite>().spriteName = "btn_collection";
-		Kit.OnClick(btn, () => cvc.enableCollectionView(true));
+		// The book is on screen only while it is open.
+		System.Action follow = () => Show(cvc.gameObject, cvc.IsInCollectionBook());
+		Kit.OnClick(btn, () => { cvc.enableCollectionView(true); follow(); });
+		Kit.OnClick(cvc.transform.Find("BookCloseBtn").gameObject, follow);
+		follow();
 	}
 
 	/// <summary>
@@ -41,7 +45,17 @@ public static class Collection {
 			btn.collectionObjViewController = covc;
 			btn.collectionObjBtnType = type;
 		}
+		// The prize page is on screen only while a prize is open: each button that opens or closes it shows or hides its
+		// parts after its own click.
+		System.Action follow = () => Show(covc.gameObject, covc.isInCollectionObj());
+		foreach (CollectionPageBtn b in cvc.list_CollectionPageBtn) Kit.OnClick(b.gameObject, follow);
+		foreach (CollectionObjBtn b in covc.gameObject.GetComponentsInChildren<CollectionObjBtn>()) Kit.OnClick(b.gameObject, follow);
+		follow();
 		return cvc;
+	}
+
+	static void Show(GameObject view, bool b) {
+		for (int i = 0; i < view.transform.childCount; i++) view.transform.GetChild(i).gameObject.SetActive(b);
 	}
 
 	static UISprite ViewBtn(string name, CollectionViewController cvc, CollectionBtnType type) {

@@ -26,8 +26,13 @@ public static class Menus {
 	/// </summary>
 	[Scene("CapsuleToy_Main", -1)]
 	static void MainScene() {
-		GameObject uiRoot = Kit.Add<RescaleWithResolution>("UIRoot").gameObject;
-		Camera uiCamera = Kit.Add<Camera>("UICamera", uiRoot);
+		// As NGUI sets it up: the root scales pixels by 2/screen height, so its camera of size 1 spans the screen; the
+		// panels sit under the rescale below it.
+		GameObject root = Kit.Obj("UIRoot");
+		root.transform.localScale = Vector3.one * (2f / Screen.height);
+		Camera uiCamera = Kit.Add<Camera>("UICamera", root);
+		uiCamera.orthographicSize = 1;
+		GameObject uiRoot = Kit.Add<RescaleWithResolution>("Rescale", root).gameObject;
 
 		CrossPromotionPanel(uiRoot, uiCamera);
 
@@ -61,11 +66,11 @@ public static class Menus {
 		UnvierseViewComponent uvc = Kit.Add<UnvierseViewComponent>(name, parent);
 		uvc.gameViewComponentType = type;
 		uvc.go_root = Kit.Obj("Root", uvc.gameObject);
-		TweenTransform tt = Tween(uvc.go_root.AddComponent<TweenTransform>());
+		TweenTransform tt = Kit.Tween(uvc.go_root.AddComponent<TweenTransform>(), 0.25f);
 		tt.from = Kit.Obj("Hidden", uvc.gameObject).transform;
 		tt.from.localPosition = new Vector3(0, -200, 0);
 		tt.to = Kit.Obj("Shown", uvc.gameObject).transform;
-		TweenColor tc = Tween(Kit.Add<UISprite>("BG", uvc.go_root).gameObject.AddComponent<TweenColor>());
+		TweenColor tc = Kit.Tween(Kit.Add<UISprite>("BG", uvc.go_root).gameObject.AddComponent<TweenColor>(), 0.25f);
 		tc.from = new Color(1, 1, 1, 0);
 		uvc.tt_root = new TweenTransform[] { tt };
 		uvc.tc_root = new TweenColor[] { tc };
@@ -80,9 +85,9 @@ public static class Menus {
 		BannerSystemController banner = Kit.Add<BannerSystemController>("Banner", parent);
 		banner.crossPormotionType = CrossPromotionBtnType.Penny;
 		banner.go_banner = Kit.Obj("BannerRoot", banner.gameObject);
-		banner.ts_banner = Tween(banner.go_banner.AddComponent<TweenScale>());
+		banner.ts_banner = Kit.Tween(banner.go_banner.AddComponent<TweenScale>(), 0.25f);
 		banner.ts_banner.from = new Vector3(0.5f, 0.5f, 1);
-		banner.tc_bannerBG = Tween(Kit.Add<UISprite>("BannerBG", banner.go_banner).gameObject.AddComponent<TweenColor>());
+		banner.tc_bannerBG = Kit.Tween(Kit.Add<UISprite>("BannerBG", banner.go_banner).gameObject.AddComponent<TweenColor>(), 0.25f);
 		banner.tc_bannerBG.from = new Color(0, 0, 0, 0);
 		banner.tc_bannerBG.to = new Color(0, 0, 0, 0.5f);
 		banner.uiTexture_banner = Kit.Add<UITexture>("BannerTexture", banner.go_banner);
@@ -110,7 +115,7 @@ public static class Menus {
 			btn.crossPromotionBtnType = types[i];
 			btn.btnSlot = i;
 			Kit.Fill(btn);
-			Tween(btn.tp_root);
+			Kit.Tween(btn.tp_root, 0.25f);
 			btn.uis_installed.spriteName = "cp_installed";
 			CrossPromotionManager manager = CrossPromotionManager.GetInstance();
 			Dictionary<CrossPromotionBtnType, CrossPromotionClass> maps = Application.platform == RuntimePlatform.Android ? manager.CrossPromotionMaps_Android : manager.CrossPromotionMaps_iPhone;
@@ -127,11 +132,11 @@ public static class Menus {
 		CrossPromotionViewController cpvc = go.AddComponent<CrossPromotionViewController>();
 		cpvc.go_root = Kit.Obj("CPPanel", go);
 		cpvc.go_root.transform.localPosition = new Vector3(0, -600, 0);
-		cpvc.tp_show = Tween(cpvc.go_root.AddComponent<TweenPosition>());
+		cpvc.tp_show = Kit.Tween(cpvc.go_root.AddComponent<TweenPosition>(), 0.25f);
 		cpvc.tp_show.from = new Vector3(0, -600, 0);
 		cpvc.tp_show.to = new Vector3(0, -400, 0);
 		GameObject frame = Kit.Obj("CPFrame", cpvc.go_root);
-		cpvc.tp_expand = Tween(frame.AddComponent<TweenPosition>());
+		cpvc.tp_expand = Kit.Tween(frame.AddComponent<TweenPosition>(), 0.25f);
 		cpvc.tp_expand.to = new Vector3(0, 300, 0);
 
 		UIGrid tiles = Kit.Add<UIGrid>("CPTiles", frame);
@@ -178,14 +183,6 @@ public static class Menus {
 		cpvc.go_root.SetActive(false);
 	}
 
-	/// <summary>
-	/// Scene tweens wait, off, until played; a quarter second long.
-	/// </summary>
-	static T Tween<T>(T tween) where T : UITweener {
-		tween.enabled = false;
-		tween.duration = 0.25f;
-		return tween;
-	}
 
 	/// <summary>
 	/// The data lines of a Resources text file split at '|', comment lines left out.

@@ -339,8 +339,7 @@ namespace UnityEngine
 			c.m_destroyed = true;
 			behavioursDirty = true;
 			if (c.m_pendingLoad) { c.m_pendingLoad = false; pendingLoad.Remove(c); }
-			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb == null) return;
+			if (!(c is MonoBehaviour mb)) return;
 			StopCoroutines(mb, x => true);
 			CancelInvoke(mb, null);
 		}
