@@ -40,16 +40,16 @@ public static class Collection {
 		ViewBtn("BookCloseBtn", cvc, CollectionBtnType.Close).spriteName = "btn_close";
 
 		CollectionObjViewController covc = Kit.Fill(Kit.Add<CollectionObjViewController>("CollectionObjView", parent));
-		foreach (CollectionObjBtnType type in new[] { CollectionObjBtnType.Sell, CollectionObjBtnType.Close }) {
-			CollectionObjBtn btn = Kit.Add<CollectionObjBtn>(type == CollectionObjBtnType.Sell ? "SellBtn" : "ObjCloseBtn", covc.gameObject);
-			btn.collectionObjViewController = covc;
-			btn.collectionObjBtnType = type;
-		}
 		// The prize page is on screen only while a prize is open: each button that opens or closes it shows or hides its
 		// parts after its own click.
 		System.Action follow = () => Show(covc.gameObject, covc.isInCollectionObj());
 		foreach (CollectionPageBtn b in cvc.list_CollectionPageBtn) Kit.OnClick(b.gameObject, follow);
-		foreach (CollectionObjBtn b in covc.gameObject.GetComponentsInChildren<CollectionObjBtn>()) Kit.OnClick(b.gameObject, follow);
+		foreach (CollectionObjBtnType type in new[] { CollectionObjBtnType.Sell, CollectionObjBtnType.Close }) {
+			CollectionObjBtn btn = Kit.Add<CollectionObjBtn>(type == CollectionObjBtnType.Sell ? "SellBtn" : "ObjCloseBtn", covc.gameObject);
+			btn.collectionObjViewController = covc;
+			btn.collectionObjBtnType = type;
+			Kit.OnClick(btn.gameObject, follow);
+		}
 		follow();
 		return cvc;
 	}
