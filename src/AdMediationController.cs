@@ -189,7 +189,7 @@ public class AdMediationController : MonoBehaviour {
 				_isInterstitialBeingLoaded = false;
 				// Clearing the flag first is required, because the load checks refuse to start
 				// while a load is marked as pending.
-				loadAndShowInterstitial(0);
+				loadInterstitial(0);
 			}
 		}
 

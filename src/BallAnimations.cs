@@ -246,7 +246,8 @@ public class BallAnimations : MonoBehaviour
 
     /// <summary>
     /// Looping stops after the current cycle, and each tween and its object are destroyed when they
-    /// finish. This pairs _twns[i] with _objs[i], so it assumes one tween per object.
+    /// finish. Each object holds the same number of tweens, so tween i goes with object
+    /// i / (tweens per object).
     /// </summary>
     public void REMOVEPromptIcons(ref List<UITweener> _twns, ref List<GameObject> _objs)
     {
@@ -254,7 +255,7 @@ public class BallAnimations : MonoBehaviour
         {
             _twns[i].style = UITweener.Style.Once ;
             UITweener _twn = _twns[i] ;
-            GameObject _obj = _objs[i] ;
+            GameObject _obj = _objs[i / (_twns.Count / _objs.Count)] ;
 
             _twns[i].AddOnFinished(delegate() 
             {

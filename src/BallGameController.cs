@@ -182,14 +182,14 @@ public class BallGameController : MonoBehaviour {
 
 	/// <summary>
 	/// _i is the slot index reported by the trigger and must be within m_l_rewards. Only a New
-	/// reward picks a reward character; otherwise m_s_rewardChar keeps its previous value.
+	/// reward picks a reward character, outside test mode; otherwise m_s_rewardChar keeps its previous value.
 	/// </summary>
 	private BallGameReward _FinishGameAndGetReward(int _i) {
 		m_state = State.End;
 		BallGameReward r = m_l_rewards[_i];
 		m_currentReward = r;
 
-		if(r == BallGameReward.New) {
+		if(r == BallGameReward.New && !m_b_testMode) {
 			m_s_rewardChar = _GetRandomChar();
 		}
 

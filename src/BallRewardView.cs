@@ -59,7 +59,9 @@ public class BallRewardView : MonoBehaviour {
 
 			spr_new.spriteName = "icon_unlocked_" + _s_charID;
 
-			lbl_new.text = Localization.Get(GameController.GetInstance().getCachaponName(_s_charID)) + "!";
+			if(GameController.GetInstance() != null) {
+				lbl_new.text = Localization.Get(GameController.GetInstance().getCachaponName(_s_charID)) + "!";
+			}
 		}
 	}
 

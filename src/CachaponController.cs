@@ -219,6 +219,7 @@ public class CachaponController : MonoBehaviour
             // restarts it after resetBtnTime without taps.
             tp_cachaBtn.enabled = false;
             tp_cachaBtn.ResetToBeginning();
+            lastTimClickedDuration = 0f;
         }
 
         // Pitch rises with the fill, from 1.0 when empty toward 2.0 when full.
@@ -407,9 +408,8 @@ public class CachaponController : MonoBehaviour
 
     void Update()
     {
-        // Space ("Jump") acts as a tap on any state; pressedCachaBtn only checks _avaliableCacha,
-        // so the bar can fill before a coin is inserted.
-        if (Input.GetButtonDown("Jump"))
+        // Space ("Jump") acts as a tap once a coin is in, as the machine's collider does.
+        if (Input.GetButtonDown("Jump") && (currentState == CachaponState.NormalCoin || currentState == CachaponState.SpecialCoin))
         {
             pressedCachaBtn();
         }

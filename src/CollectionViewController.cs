@@ -254,10 +254,9 @@ public class CollectionViewController : MonoBehaviour {
         }
 
         currentPage = 1;
-        // Switching category does not recolour the arrows, so they can show the other book's ends
-        // until the page changes.
         currentCollectionType = ct;
         updatePage();
+        updateBtn();
     }
 
     public void clickedObj(string ID)

@@ -89,6 +89,10 @@ public class CrossPromotionGenericBtn : MonoBehaviour {
         CPController.OnImageFetched -= onImageFeteched;
     }
 
+    void OnDestroy(){
+        removeListener();
+    }
+
     /// <summary>
     /// The event is static and shared by all tiles, so only the fetch matching this tile's
     /// urlScheme and cpType is taken.

@@ -24,11 +24,12 @@ public class CrossPromotionManager : MonoBehaviour {
     public int updateBtnPerSec = 60;
 
 	void Awake () {
-        // A duplicate destroys only this component, not its object, and Awake goes on, so
-        // _Instance still ends up pointing at this copy.
+        // A duplicate destroys only this component, not its object, and stops, so _Instance
+        // keeps the first manager.
         if (FindObjectsOfType(typeof(CrossPromotionManager)).Length > 1)
         {
             Destroy(this);
+            return;
         }
 
         DontDestroyOnLoad(this.gameObject);

@@ -41,16 +41,16 @@ public class CurrencySystem : MonoBehaviour
 
     Array types = Enum.GetValues(typeof(CurrencyType));
 
-    // Every currency starts at 0, so lookups for any enum value succeed even before load.
-    foreach (CurrencyType i in types)
-    {
-      _CurrencyOwned[i] = 0;
-    }
-
-    // Load replaces the whole dictionary; a currency missing from the saved or default file then
-    // throws on lookup.
+    // Load replaces the whole dictionary, so each currency missing from the saved or default
+    // file is then set to 0, and lookups for any enum value succeed.
     if (!Load())
       LoadDefaultSettings();
+
+    foreach (CurrencyType i in types)
+    {
+      if (!_CurrencyOwned.ContainsKey(i))
+        _CurrencyOwned[i] = 0;
+    }
   }
 
   // will force a save in everytime we have made a change

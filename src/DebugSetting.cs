@@ -64,7 +64,7 @@ public class DebugSetting : MonoBehaviour {
     }
 
     /// <summary>
-    /// Being in the list counts as set; the entry's isOn flag is not read.
+    /// An entry in the list counts as set while its isOn flag is on.
     /// </summary>
     bool checkIsDebug(string id)
     {
@@ -74,7 +74,7 @@ public class DebugSetting : MonoBehaviour {
         {
             if (l_debugClass[i].id == id)
             {
-                returnBool = true;
+                returnBool = l_debugClass[i].isOn;
                 break;
             }
         }

@@ -11,11 +11,12 @@ public class ParseController : MonoBehaviour {
 	}
 	/// <summary>
 	/// Creates a GameObject named ParseController on first use, so the static helpers work without
-	/// one placed in the scene.
+	/// one placed in the scene; it is kept across scene loads, so pending requests still answer.
 	/// </summary>
 	public static ParseController GetInstance() {
 		if(_Instance == null) {
 			GameObject gObj = new GameObject("ParseController");
+			DontDestroyOnLoad(gObj);
 			_Instance = gObj.AddComponent<ParseController>();
 		}
 		return _Instance;

@@ -158,6 +158,7 @@ public class RemoteServiceController : MonoBehaviour {
 		}
 		else {
 			Debug.LogWarning("! RSC ! Server failed returning App Config");
+			error = "SERVER_FAILED";
 		}
 
 		// Completed fires whenever no error was set, including when nothing was applied because

@@ -56,6 +56,10 @@ public class UnvierseViewController : MonoBehaviour {
         addListener();
     }
 
+    void OnDisable() {
+        removeListener();
+    }
+
     void OnDestroy() {
         removeListener();
     }

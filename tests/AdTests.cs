@@ -126,6 +126,16 @@ public class AdTests : IDisposable {
 	}
 
 	[Fact]
+	public void ACacheNotAnsweredInTimeIsRetriedAsACacheAndNotShown() {
+		AdMediationController amc = Boot();
+		amc.timeToWaitBeforeRetryLoadInterstitial = 0;
+		amc.loadInterstitial();
+		Assert.Contains("Prepare to load again.", Player.Run("wait 1.5"));
+		Assert.Contains("Loaded", Of("Interstitial"));
+		Assert.DoesNotContain("Showed", Of("Interstitial"));
+	}
+
+	[Fact]
 	public void AutoShowEveryIntervalAndOnlyEverPushedLater() {
 		AdMediationController amc = Boot();
 		UseNetworks(1, 1);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -153,6 +154,22 @@ public class BallTests {
 	}
 
 	[Fact]
+	public void TheSceneAloneRunsInTestModeAndFinishesANewReward() {
+		// As if the scene were opened alone: no GameController was ever made.
+		Player.Start();
+		Engine.Reset();
+		typeof(GameController).GetField("_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Player.Build("CapsuleToy_BallGame");
+		Game.d_b_testReward = true;
+		Game.d_testReward = BallGameReward.New;
+		PlayUntilLanded();
+		Assert.True(View.ballRewardView.go_new.activeSelf);
+		Player.Run("wait 1.1");
+		Player.Run("click ConfirmBtn");
+		Assert.Equal(BallGameController.State.GotReward, Game.state);
+	}
+
+	[Fact]
 	public void ConfirmStaysLockedForTheWaitAfterTheFadeInStarts() {
 		Enter();
 		Choose();
@@ -216,12 +233,17 @@ public class BallTests {
 		Player.Run("wait 1.5");
 		Assert.All(icons, s => Assert.True(s.gameObject.activeSelf && s.alpha == 1 && s.transform.localScale == Vector3.one));
 
+		// A prompt of two tweens: each icon gets both, and both go with their clone.
+		Kit.Tween(View.ballAnimations.twn_prompt_icon.target.gameObject.AddComponent<TweenAlpha>(), 0.5f);
 		Player.Run("menu BallAnimations 6. Add Prompt Icons");
 		Player.Run("wait 2.1");
 		Assert.All(icons, s => Assert.Equal(UITweener.Style.Loop, s.GetComponent<TweenScale>().style));
+		Assert.Equal(icons.Length, View.ballAnimations.trans_parent_runningTweens.childCount);
 		Player.Run("menu BallAnimations 7. Remove Prompt Icons");
 		Player.Run("wait 2.6");
 		Assert.All(icons, s => Assert.Null(s.GetComponent<TweenScale>()));
+		Assert.All(icons, s => Assert.Null(s.GetComponent<TweenAlpha>()));
+		Assert.Equal(0, View.ballAnimations.trans_parent_runningTweens.childCount);
 
 		Player.Run("menu BallAnimations 3. Play Starting (delay 2 secs)");
 		Player.Run("wait 2.2");

@@ -89,13 +89,20 @@ public class BootTests : IDisposable {
 	}
 
 	[Fact]
-	public void RemoteConfigFailsOfflineOrWithoutDefaultRow() {
+	public void RemoteConfigFailsOfflineRefusedOrWithoutDefaultRow() {
 		AppConfigRows(("2.0.0", false, 9), ("", true, 9));
 		Player.Start();
 		Player.Run("wait 0.5");
+		// The server refuses a query without an app ID.
+		PlatformInfo info = PlatformSettings.GetCurrentPlatformInfo();
+		string appID = info.parseLBSysAPPID;
+		info.parseLBSysAPPID = "";
+		RemoteServiceController.GetRemoteAppConfig();
+		Player.Run("wait 0.1");
+		info.parseLBSysAPPID = appID;
 		Application.internetReachability = NetworkReachability.NotReachable;
 		RemoteServiceController.GetRemoteAppConfig();
-		Assert.Equal(new[] { "configFailed NO_REMOTE_DEFAULT_DATA", "configFailed NO_INTERNET_CONNECTION" }, got);
+		Assert.Equal(new[] { "configFailed NO_REMOTE_DEFAULT_DATA", "configFailed SERVER_FAILED", "configFailed NO_INTERNET_CONNECTION" }, got);
 		Assert.Equal(1, LocalVersion());
 	}
 
@@ -156,7 +163,7 @@ public class BootTests : IDisposable {
 	public void DebugIsSetOnlyWithDebugFlagSwitchAndListedId() {
 		Player.Start();
 		DebugSetting debug = DebugSetting.GetInstance();
-		debug.l_debugClass.Add(new DebugClass { id = "speed" });
+		debug.l_debugClass.Add(new DebugClass { id = "speed", isOn = true });
 		debug.isDebugOn = true;
 		bool flag = PlatformSettings.GetInstance().isDebug;
 		try {

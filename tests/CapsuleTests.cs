@@ -98,7 +98,14 @@ public class CapsuleTests {
 	[Fact]
 	public void GetCachaShowsAtOnceOnlyWhenReleasedAndGrantsOnce() {
 		Boot();
+		// Space taps the machine only once a coin is in.
+		Player.Run("key Jump");
+		Player.Run("wait 0.017");
+		Assert.Equal(0f, CC.uiSlider_cachaBar[0].value);
 		Player.Run("click CoinBtn");
+		Player.Run("key Jump");
+		Player.Run("wait 0.017");
+		Assert.True(CC.uiSlider_cachaBar[0].value > 0.05f);
 		Player.Run("press Ball");
 		Fill();
 		Player.Run("press Ball");

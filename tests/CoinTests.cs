@@ -77,6 +77,13 @@ public class CoinTests {
 		GC.usedCoin(100);
 		Boot(dir);
 		Assert.Equal(GC.limitCoin - 100, Coin);
+
+		// A saved balance that lacks the coin currency starts it at 0.
+		File.WriteAllText(Path.Combine(dir, "currencySetting.xml"), "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<dictionary>\n</dictionary>\n");
+		Boot(dir);
+		Assert.Equal(0, Coin);
+		GC.addCoin(5, true, false);
+		Assert.Equal(5, Coin);
 	}
 
 	[Fact]

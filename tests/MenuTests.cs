@@ -106,6 +106,11 @@ public class MenuTests : IDisposable {
 		Assert.Contains("OpenURL: pennydrop://", output);
 		Assert.Contains("- Flurry - event \"Cross Promotion Btn\" Cross Promotion App: Penny", output);
 		Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.puzzleblocks", Player.Run("click CPBtn_Puzzle"));
+
+		// A second manager, as a scene holding one brings, removes itself and leaves the kept one.
+		CrossPromotionManager manager = CrossPromotionManager.GetInstance();
+		UnityEngine.Object.Instantiate(manager.gameObject);
+		Assert.Same(manager, CrossPromotionManager.GetInstance());
 	}
 
 	static CrossPromotionGenericBtn Tile(int i) {
@@ -141,6 +146,13 @@ public class MenuTests : IDisposable {
 		Assert.Equal("cp_stickerbook", Tile(1).uit_icon.mainTexture.name);
 		Assert.False(Tile(1).rotate.gameObject.activeSelf);
 		Assert.Equal("cp_badge_new", Tile(0).uis_notification.spriteName);
+
+		// Tiles that go with the scene while their icons load leave the fetch event.
+		Player.Run("click CPCategory_Game");
+		Player.Run("click CoinMachineBtn");
+		Player.Run("wait 0.1");
+		Assert.Equal("CapsuleToy_CoinMachine", Application.loadedLevelName);
+		Assert.Null(CPController.OnImageFetched);
 	}
 
 	[Fact]

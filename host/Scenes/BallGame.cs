@@ -237,7 +237,6 @@ public static class BallGame {
 		anim.twn_ungenerate_icon = new BallAnimations.TWN_UNGENERATE_ICON();
 		anim.twn_ungenerate_icon.target = Template("UngenerateIcon", templates, 0.25f, Vector3.one, new Vector3(0, 0, 1), 1, 0);
 		anim.twn_prompt_icon = new BallAnimations.TWN_PROMPT_ICON();
-		// REMOVEPromptIcons pairs each copied tween with one clone, so the prompt holds a single tween.
 		anim.twn_prompt_icon.target = Kit.Obj("PromptIcon", templates).transform;
 		Kit.Tween(anim.twn_prompt_icon.target.gameObject.AddComponent<TweenScale>(), 0.5f).to = new Vector3(1.2f, 1.2f, 1);
 

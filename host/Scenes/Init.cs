@@ -9,8 +9,6 @@ public static class InitScene {
 		Kit.Add<AppConfigController>("AppConfigController");
 		Kit.Add<RemoteServiceController>("RemoteServiceController");
 		Kit.Add<SwitchProjectController>("SwitchProjectController");
-		// ParseController keeps no object of its own; this one carries the requests across the first scene load.
-		Kit.Add<ParseController>("ParseController").gameObject.AddComponent<DontDestroy>();
 		DebugSetting debugSetting = Kit.Add<DebugSetting>("DebugSetting");
 		debugSetting.l_debugClass = new List<DebugClass>();
 		debugSetting.gameObject.AddComponent<DontDestroyOnLoad>();
