@@ -479,8 +479,7 @@ public class AdMediationController : MonoBehaviour {
 	/// </summary>
 	void startForceClose() {
 		_interstitialID++;
-		int tempID = _interstitialID;
-		StartCoroutine("forceCloseInterstitial", tempID);
+		StartCoroutine("forceCloseInterstitial", _interstitialID);
 	}
 	
 	IEnumerator forceCloseInterstitial(int shownID) {

@@ -128,7 +128,7 @@ public class CoinBarViewController : MonoBehaviour {
         TimeSpan nextGenTime = GameController.GetInstance().currentPlayerData.nextGetCoinTime - DateTime.Now;
         // Progress = 1 - remaining / period. With regenerateCoinSec 60 and 15000 ms left: 1 -
         // 15000/60000 = 0.75. Milliseconds are truncated to int first.
-        float currentProgress = 1 - ((float)(int)nextGenTime.TotalMilliseconds / (float)(GameController.GetInstance().regenerateCoinSec * 1000));
+        float currentProgress = 1 - ((float)(int)nextGenTime.TotalMilliseconds / (GameController.GetInstance().regenerateCoinSec * 1000));
         uiSlider_Progress.value = currentProgress;
 
     }

@@ -88,8 +88,8 @@ public class CollectionViewController : MonoBehaviour {
         getCollectionList();
         // Rounded up: 25 prizes on 12 slots make 3 pages, the last with one prize. An empty list
         // gives 0 pages.
-        totalPage = (int)Mathf.Ceil((float)list_cachaProfile.Count / (float)pageOwnedIcon);
-        spTotalPage = (int)Mathf.Ceil((float)list_spCachaProfile.Count / (float)pageOwnedIcon);
+        totalPage = (int)Mathf.Ceil((float)list_cachaProfile.Count / pageOwnedIcon);
+        spTotalPage = (int)Mathf.Ceil((float)list_spCachaProfile.Count / pageOwnedIcon);
     }
 
     public void enableCollectionView( bool b)

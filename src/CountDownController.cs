@@ -194,7 +194,7 @@ public class CountDownController : MonoBehaviour {
         uiSlider_progress.value = GameController.GetInstance().getTotalSeconds() % 1;
         // The label refreshes, with its bounce tween, only when the whole-second value changes,
         // not every frame.
-        if ( int.Parse(uiLabel_coundDown.text) != ((int)(GameController.GetInstance().getTotalSeconds() / 1)))
+        if ( int.Parse(uiLabel_coundDown.text) != (int)GameController.GetInstance().getTotalSeconds())
         {
             updateLabel(GameController.GetInstance().getTotalSeconds());
         }

@@ -89,9 +89,8 @@ public class GetCachaponViewController : MonoBehaviour
 
     private void updateResultTexture()
     {
-        string texName = m_s_cachaponID ;
         // A missing resource gives a null texture.
-        uit_cachaponResult.mainTexture = Resources.Load(path + texName) as Texture2D ;
+        uit_cachaponResult.mainTexture = Resources.Load(path + m_s_cachaponID) as Texture2D ;
         uit_cachaponResult.MakePixelPerfect() ;
 
         if (uiLabel_cachaponName != null)

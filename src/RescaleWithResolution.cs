@@ -12,9 +12,9 @@ public class RescaleWithResolution : MonoBehaviour {
 		
 	void Awake() {
 		float orgRatio = orgHeight / orgWidth;
-		float curRatio = Mathf.Clamp(orgRatio / ((float)Screen.height / (float)Screen.width), 0, 1);
+		float curRatio = Mathf.Clamp(orgRatio / ((float)Screen.height / Screen.width), 0, 1);
 		
-		float rescaledRatio =  Mathf.Clamp(rescaledHeight / rescaledWidth / ((float)Screen.height / (float)Screen.width), 0, 1);
+		float rescaledRatio =  Mathf.Clamp(rescaledHeight / rescaledWidth / ((float)Screen.height / Screen.width), 0, 1);
 		// Uniform scale is the rescaled ratio over the reference one, each capped at 1. With the
 		// defaults they match and the scale stays 1. For 640x1200 on a 9:16 screen: 1.875/1.78
 		// clamps to 1, and 1.5/1.78 gives 0.84, so the scale is 1.19.
