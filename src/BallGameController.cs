@@ -87,9 +87,9 @@ public class BallGameController : MonoBehaviour {
 
 		List<BallGameReward> rewardPool = new List<BallGameReward>();
 
-		for(int rewardCount = 0; rewardCount < 7; rewardCount++) {
+		for(int i = 0; i < 7; i++) {
 			if(!d_b_testReward) {
-				rewardPool.Add(l_normalRewardSet[rewardCount]);
+				rewardPool.Add(l_normalRewardSet[i]);
 			} else {
 				rewardPool.Add(d_testReward);
 			}
@@ -100,8 +100,8 @@ public class BallGameController : MonoBehaviour {
 		GenericUtils.Shuffle<BallGameReward>(rewardPool);
 
 		m_l_rewards.Clear();
-		for(int rewardCount = 0; rewardCount < rewardPool.Count; rewardCount++) {
-			m_l_rewards.Add(rewardPool[rewardCount]);
+		for(int i = 0; i < rewardPool.Count; i++) {
+			m_l_rewards.Add(rewardPool[i]);
 		}
 
 		// The ball price is charged here, on generation, not when the ball is launched.
@@ -136,8 +136,8 @@ public class BallGameController : MonoBehaviour {
 
 		m_l_rewards.Clear();
 		// Extra sets may hold any number of entries, unlike the normal set's fixed 7.
-		for(int rewardCount = 0; rewardCount < m_l_extraRewardSets[m_i_currentExtraRewardSet].Count; rewardCount++) {
-			m_l_rewards.Add(m_l_extraRewardSets[m_i_currentExtraRewardSet][rewardCount]);
+		for(int i = 0; i < m_l_extraRewardSets[m_i_currentExtraRewardSet].Count; i++) {
+			m_l_rewards.Add(m_l_extraRewardSets[m_i_currentExtraRewardSet][i]);
 		}
 
 		GenericUtils.Shuffle<BallGameReward>(m_l_rewards);
@@ -275,7 +275,6 @@ public class BallGameController : MonoBehaviour {
 	}
 
 	private string _GetRandomChar() {
-		int count = GameController.GetInstance().list_cachaProfile.Count;
 		return GameController.GetInstance().checkMiniGameGetChar();
 	}
 

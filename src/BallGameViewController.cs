@@ -186,8 +186,8 @@ public class BallGameViewController : MonoBehaviour {
 		addListeners();
 		go_book.SetActive(false);
 
-		for(int triggerCount = 0; triggerCount < ballTriggers.Length; triggerCount++) {
-			ballTriggers[triggerCount].OnTrigger = _OnBallTrigger;
+		for(int i = 0; i < ballTriggers.Length; i++) {
+			ballTriggers[i].OnTrigger = _OnBallTrigger;
 		}
 
 		_ResetRound();

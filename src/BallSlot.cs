@@ -13,12 +13,12 @@ public class BallSlot : MonoBehaviour {
 
 
 	public void Reset() {
-		for(int lightCount = 0; lightCount < spr_lights.Length; lightCount++) {
-			spr_lights[lightCount].gameObject.SetActive(false);
+		for(int i = 0; i < spr_lights.Length; i++) {
+			spr_lights[i].gameObject.SetActive(false);
 		}
 
-		for(int slotCount = 0; slotCount < spr_slots.Length; slotCount++) {
-			spr_slots[slotCount].gameObject.SetActive(false);
+		for(int i = 0; i < spr_slots.Length; i++) {
+			spr_slots[i].gameObject.SetActive(false);
 		}
 	}
 
@@ -29,13 +29,13 @@ public class BallSlot : MonoBehaviour {
 	public void SetSlots(List<BallGameReward> _l_rewards, List<string> _l_sprNames) {
 		m_l_rewards.Clear();
 
-		for(int slotCount = 0; slotCount < spr_slots.Length; slotCount++) {
-			m_l_rewards.Add(_l_rewards[slotCount]);
+		for(int i = 0; i < spr_slots.Length; i++) {
+			m_l_rewards.Add(_l_rewards[i]);
 
-			if(_l_rewards[slotCount] != BallGameReward.Loss) {
-				spr_slots[slotCount].spriteName = _l_sprNames[(int)_l_rewards[slotCount]];
+			if(_l_rewards[i] != BallGameReward.Loss) {
+				spr_slots[i].spriteName = _l_sprNames[(int)_l_rewards[i]];
 
-				spr_slots[slotCount].MakePixelPerfect();
+				spr_slots[i].MakePixelPerfect();
 			}
 		}
 	}
@@ -50,9 +50,9 @@ public class BallSlot : MonoBehaviour {
 
 		List<UISprite> sprites = new List<UISprite>();
 
-		for(int slotCount = 0; slotCount < spr_slots.Length; slotCount++) {
-			if(_l_rewards[slotCount] != BallGameReward.Loss) {
-				sprites.Add(spr_slots[slotCount]);
+		for(int i = 0; i < spr_slots.Length; i++) {
+			if(_l_rewards[i] != BallGameReward.Loss) {
+				sprites.Add(spr_slots[i]);
 			}
 		}
 
@@ -64,16 +64,16 @@ public class BallSlot : MonoBehaviour {
 			_l_rewards = m_l_rewards;
 		}
 
-		List<Transform> sprites = new List<Transform>();
+		List<Transform> transforms = new List<Transform>();
 
 		// Iterates trans_slots but indexes rewards, so the reward list must be at least that long.
-		for(int slotCount = 0; slotCount < trans_slots.Length; slotCount++) {
-			if(_l_rewards[slotCount] != BallGameReward.Loss) {
-				sprites.Add(trans_slots[slotCount]);
+		for(int i = 0; i < trans_slots.Length; i++) {
+			if(_l_rewards[i] != BallGameReward.Loss) {
+				transforms.Add(trans_slots[i]);
 			}
 		}
 
-		return sprites;
+		return transforms;
 	}
 
 	public void addListeners() {

@@ -24,6 +24,6 @@ public class CrossPromotionCategoryBtn : MonoBehaviour {
     /// Call after the current category changes, since the icon is not refreshed on click.
     /// </summary>
     public void updateIcon() {
-        uis_categoryIcon.spriteName = (crossPromotionViewController.getCurrencyCategory() == type) ? s_on : s_off;
+        uis_categoryIcon.spriteName = (crossPromotionViewController.getCurrentCategory() == type) ? s_on : s_off;
     }
 }

@@ -97,7 +97,7 @@ public class CrossPromotionViewController : MonoBehaviour {
         }
     }
 
-    public CrossPromotionCategoryType getCurrencyCategory() {
+    public CrossPromotionCategoryType getCurrentCategory() {
         return _currentCategory;
     }
 
