@@ -22,7 +22,7 @@ public class CollectionViewController : MonoBehaviour {
     public List<CachaProfile> list_cachaProfile = new List<CachaProfile>();
     public List<CachaProfile> list_spCachaProfile = new List<CachaProfile>();
 
-    private int pageOwnedIcon; 
+    private int slotsPerPage; 
 
     private int currentPage = 1;
     private int totalPage;
@@ -84,12 +84,12 @@ public class CollectionViewController : MonoBehaviour {
     {
         // Page size is the number of slot buttons, so getRef must fill the list first; zero slots
         // would divide by zero.
-        pageOwnedIcon = list_CollectionPageBtn.Count;
+        slotsPerPage = list_CollectionPageBtn.Count;
         getCollectionList();
         // Rounded up: 25 prizes on 12 slots make 3 pages, the last with one prize. An empty list
         // gives 0 pages.
-        totalPage = (int)Mathf.Ceil((float)list_cachaProfile.Count / pageOwnedIcon);
-        spTotalPage = (int)Mathf.Ceil((float)list_spCachaProfile.Count / pageOwnedIcon);
+        totalPage = (int)Mathf.Ceil((float)list_cachaProfile.Count / slotsPerPage);
+        spTotalPage = (int)Mathf.Ceil((float)list_spCachaProfile.Count / slotsPerPage);
     }
 
     public void enableCollectionView( bool b)
@@ -114,15 +114,15 @@ public class CollectionViewController : MonoBehaviour {
 
     public void updatePage()
     {
-        List<CachaProfile> list_targetProto = ( currentCollectionType == CollectionType.Normal ) ? list_cachaProfile : list_spCachaProfile;
+        List<CachaProfile> list_targetProfile = ( currentCollectionType == CollectionType.Normal ) ? list_cachaProfile : list_spCachaProfile;
         for ( int a = 0; a < list_CollectionPageBtn.Count; a++ )
         {
             // Slot a on page p shows prize a + (p - 1) x size; slots past the end of the list are
             // hidden.
-            if ( list_targetProto.Count > ( a + ( currentPage - 1)*pageOwnedIcon ) )
+            if ( list_targetProfile.Count > ( a + ( currentPage - 1)*slotsPerPage ) )
             {
-                int targetCachaProfileIndex = (a + (currentPage - 1) * pageOwnedIcon);
-                string currentID = list_targetProto[targetCachaProfileIndex].ID;
+                int targetCachaProfileIndex = (a + (currentPage - 1) * slotsPerPage);
+                string currentID = list_targetProfile[targetCachaProfileIndex].ID;
                 int owned = checkOwned(currentID);
 
                 list_CollectionPageBtn[a].gameObject.SetActive(true);
