@@ -30,7 +30,7 @@ public class AppConfigController : MonoBehaviour {
 			currentAppConfig = XMLSerializer.Deserialize<AppConfig>(savePath);
 		}
 		if(currentAppConfig == null) {
-			currentAppConfig = XMLSerializer.Deserialize2<AppConfig>((Resources.Load(defaultAppConfigPath) as TextAsset).text);
+			currentAppConfig = XMLSerializer.DeserializeText<AppConfig>((Resources.Load(defaultAppConfigPath) as TextAsset).text);
 		}
 		Debug.Log("- ACC - App config version: " + currentAppConfig.versionCode);
 	}

@@ -76,7 +76,7 @@ public class CurrencySystem : MonoBehaviour
   {
 
     // Throws if the default setting asset is missing from Resources, since the cast gives null.
-    _CurrencyOwned = XMLSerializer.Deserialize2<SerializableDictionary<CurrencyType, float>>((Resources.Load(_DefaultSettingPath) as TextAsset).text);
+    _CurrencyOwned = XMLSerializer.DeserializeText<SerializableDictionary<CurrencyType, float>>((Resources.Load(_DefaultSettingPath) as TextAsset).text);
     // Saving at once means the next start loads this file instead of the defaults.
     Save();
   }

@@ -58,8 +58,8 @@ public class GameController : MonoBehaviour
 
         _Instance = this;
 
-        list_cachaProfile = XMLSerializer.Deserialize2<List<CachaProfile>>((Resources.Load(cachaProfilePath) as TextAsset).text);
-        list_spCachaProfile = XMLSerializer.Deserialize2<List<CachaProfile>>((Resources.Load(spCachaProfilePath) as TextAsset).text);
+        list_cachaProfile = XMLSerializer.DeserializeText<List<CachaProfile>>((Resources.Load(cachaProfilePath) as TextAsset).text);
+        list_spCachaProfile = XMLSerializer.DeserializeText<List<CachaProfile>>((Resources.Load(spCachaProfilePath) as TextAsset).text);
 
         // The saved due time makes time away count; without a save a whole period starts.
         _nextGenSec = (currentPlayerData.nextGetCoinTime == default(DateTime)) ? regenerateCoinSec

@@ -18,7 +18,7 @@ public class PlatformSettings {
 				Debug.LogError("! PS ! No platform settings for: " + Application.platform);
 				return null;
 			}
-			_Instance = XMLSerializer.Deserialize2<PlatformSettings>(settingFile.text);
+			_Instance = XMLSerializer.DeserializeText<PlatformSettings>(settingFile.text);
 
 			string debug = Environment.GetEnvironmentVariable("GAME_DEBUG");
 			if(!string.IsNullOrEmpty(debug))

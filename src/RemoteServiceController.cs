@@ -102,12 +102,12 @@ public class RemoteServiceController : MonoBehaviour {
 							// If several rows have an empty forVersion, the last one read before a
 							// match is kept.
 							if(version == string.Empty) {
-								defaultAppConfig = XMLSerializer.Deserialize2<AppConfig>(appConfigInXML);
+								defaultAppConfig = XMLSerializer.DeserializeText<AppConfig>(appConfigInXML);
 							}
 
 							if(version == platformVersion) {
 								foundVersion = true;
-								matchedVersionAppConfig = XMLSerializer.Deserialize2<AppConfig>(appConfigInXML);
+								matchedVersionAppConfig = XMLSerializer.DeserializeText<AppConfig>(appConfigInXML);
 
 								// Rows after the match are not read.
 								break;  // we've found what we were looking for, so don't even proceed
@@ -134,7 +134,7 @@ public class RemoteServiceController : MonoBehaviour {
 					}
 				}
 				else {
-					// foundVersion with a null config means Deserialize2 returned null for that
+					// foundVersion with a null config means DeserializeText returned null for that
 					// row's XML.
 					if(matchedVersionAppConfig == null) {
 						Debug.LogWarning("! RSC ! Should not be happening. Plz check if App Config with version " + platformVersion + " is correctly set at server.");

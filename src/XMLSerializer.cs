@@ -29,13 +29,13 @@ public static class XMLSerializer {
 			Debug.LogWarning("! XMLS ! No file: " + fileName);
 			return default(T);
 		}
-		return Deserialize2<T>(File.ReadAllText(path));
+		return DeserializeText<T>(File.ReadAllText(path));
 	}
 
 	/// <summary>
 	/// Parses XML text; gives default(T) when the text is empty or not a T.
 	/// </summary>
-	public static T Deserialize2<T>(string xmlText) {
+	public static T DeserializeText<T>(string xmlText) {
 		if(string.IsNullOrEmpty(xmlText))
 			return default(T);
 		try {
